@@ -1,0 +1,10 @@
+using garvoVo.Logic.ABV.Model;
+
+namespace garvoVo.Logic.ABV.AI
+{
+    public class AIActionFieldValue
+    {
+        public float Value { get; set; }
+        public ActionFieldType ActionFieldType { get; set; }
+    }
+}

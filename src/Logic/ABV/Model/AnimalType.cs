@@ -1,0 +1,15 @@
+using System;
+
+namespace garvoVo.Logic.ABV.Model
+{
+    [Serializable]
+    public enum AnimalType
+    {
+        None,
+        Any,
+        Sheep,
+        Pig,
+        Cow,
+        Horse,
+    }
+}

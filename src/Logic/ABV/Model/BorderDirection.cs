@@ -1,0 +1,14 @@
+using System;
+
+namespace garvoVo.Logic.ABV.Model
+{
+    [Serializable]
+    public enum BorderDirection
+    {
+        Top,
+        Bottom,
+        Left,
+        Right,
+        None,
+    }
+}

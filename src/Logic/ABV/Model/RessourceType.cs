@@ -1,0 +1,15 @@
+using System;
+
+namespace garvoVo.Logic.ABV.Model
+{
+    [Serializable]
+    public enum RessourceType
+    {
+        None,
+        Wood,
+        Stone,
+        Reed,
+        WoodOrStone,
+        Any,
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using garvoVo.Logic.ABV.Model.Preconditions;
+namespace garvoVo.Logic.ABV.Model.Actions
+{
+    [System.Serializable]
+    public class MoveStallOrThroughAction : IAction
+    {
+        public MoveStallOrThroughAction()
+        {
+            this.ActionType = ActionType.MoveStallOrThrough;
+        }
+        public ActionType ActionType { get; set; }
+        public List<IAction> FollowUpActions { get; set; }
+        public List<IPrecondition> Preconditions { get; set; }
+        public bool Repeatable { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using garvoVo.Logic.ABV.Model.Actions;
+namespace garvoVo.Logic.ABV.Model.Preconditions
+{
+    [System.Serializable]
+    public class RowEmptySpacePrecondition : IPrecondition
+    {
+        public RowEmptySpacePrecondition()
+        {
+            this.PreconditionType = PreconditionType.RowEmptySpace;
+        }
+        public PreconditionType PreconditionType { get; set; }
+        public bool Blocking { get; set; }
+        public List<RowType> RowTypes { get; set; }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using garvoVo.Logic.ABV.Model.Preconditions;
+
+namespace garvoVo.Logic.ABV.Model.Actions
+{
+    [Serializable]
+    public class BiohofAction : IAction
+    {
+        /// <summary>
+        /// Creates a new instance of type "BiohofAction".
+        /// </summary>
+        public BiohofAction()
+        {
+            this.ActionType = ActionType.Biohof;
+        }
+
+        /// <summary>
+        /// Gets or sets the action type.
+        /// </summary>
+        public ActionType ActionType { get; set; }
+
+        /// <summary>
+        /// Gets or sets the follow up action.
+        /// </summary>
+        public List<IAction> FollowUpActions { get; set; }
+
+        /// <summary>
+        /// Gets or sets the preconditions.
+        /// </summary>
+        public List<IPrecondition> Preconditions { get; set; }
+
+        /// <summary>
+        /// Gets or sets wether an acition it is repeatable.
+        /// </summary>
+        public bool Repeatable { get; set; }
+    }
+}

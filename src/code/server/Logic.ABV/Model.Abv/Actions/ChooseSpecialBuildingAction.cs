@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using garvoVo.Logic.ABV.Model.Preconditions;
+
+namespace garvoVo.Logic.ABV.Model.Actions
+{
+    [Serializable]
+    public class ChooseSpecialBuildingAction : IAction
+    {
+        /// <summary>
+        /// Creates a new instance of type "ChooseSpecialBuildingAction".
+        /// </summary>
+        public ChooseSpecialBuildingAction()
+        {
+            this.ActionType = ActionType.ChooseSpecialBuilding;
+        }
+
+        /// <summary>
+        /// Gets or sets the action type.
+        /// </summary>
+        public ActionType ActionType { get; set; }
+
+        /// <summary>
+        /// Gets or sets the follow up action.
+        /// </summary>
+        public List<IAction> FollowUpActions { get; set; }
+
+        /// <summary>
+        /// Gets or sets the preconditions.
+        /// </summary>
+        public List<IPrecondition> Preconditions { get; set; }
+
+        /// <summary>
+        /// Gets or sets wether an acition it is repeatable.
+        /// </summary>
+        public bool Repeatable { get; set; }
+
+        /// <summary>
+        /// Gets or sets wether the an chosen special building is a "Anlehnhaus".
+        /// </summary>
+        public bool Anlehnhaus { get; set; }
+    }
+}
