@@ -55,6 +55,7 @@ namespace garvoVo.Logic.ABV.Controllers
                 case PreconditionType.FreeBorderSpace: validated = EvaluateFreeBorderSpacePrecondition(precondition, game, activePlayer); break;
                 case PreconditionType.UnbuiltFuttertrog: validated = EvaluateUnbuiltFuttertrogPrecondition(precondition, game, activePlayer); break;
                 case PreconditionType.OnUnbuiltFuttertrog: validated = EvaluateOnUnbuiltFuttertrogPrecondition(precondition, game, activePlayer); break;
+                case PreconditionType.EmptyCorner: validated = activePlayer.Farm.FarmFields.Values.Any(field => field.Building == BuildingType.None && field.RowType != RowType.Middle && (field.LeftNeighbour(activePlayer.Farm) == null || field.RightNeighbour(activePlayer.Farm) == null)); break;
                 default: throw new Exception("Unknown Precondition:" + precondition.PreconditionType);
             }
             if (!validated && precondition.Blocking && !justchecking)
@@ -227,6 +228,9 @@ namespace garvoVo.Logic.ABV.Controllers
         private static bool EvaluateNextToBuildingPrecondition(IPrecondition precondition, Game game, Model.Player activePlayer)
         {
             var baPrecondition = (NextToBuildingPrecondition)precondition;
+
+            if (game.PlayerRoundDescriptions[activePlayer.Id].SelectedObjIDs.Count == 0)
+                return activePlayer.Farm.FarmFields[activePlayer.Farm.Buildings[baPrecondition.BuildingType]].HasUnusedNeighbour(activePlayer.Farm);
 
             var farmfieldIndex = (int)game.PlayerRoundDescriptions[activePlayer.Id].SelectedObjIDs[0];
 

@@ -1273,7 +1273,7 @@ namespace garvoVo.Logic.ABV.Controllers
             }
 
             if (game.PlayerRoundDescriptions[playerId].ReplyType != ReplyType.FieldReply &&
-                game.PlayerRoundDescriptions[playerId].ReplyType != ReplyType.PlaceBorder)
+                game.PlayerRoundDescriptions[playerId].ReplyType != ReplyType.BorderReply)
             {
                 throw new Exception("Wrong reply type");
             }

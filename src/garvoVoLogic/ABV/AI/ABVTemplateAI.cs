@@ -1335,6 +1335,8 @@ namespace garvoVo.Logic.ABV.AI
 
         public void DoActionDone(Game game, Player player, IABVMessageManager messageManager)
         {
+            placinganimals = true;
+
             if (game.MetaGameInfos.GameEnded || game.PlacingAnimals)
                 return;
             var unplacedAnimals = PlayerController.GetUnplacedAnimals(player);

@@ -8,6 +8,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public AddAnimalCapacitiesToUnusedFieldsAction()
         {
             this.ActionType = ActionType.AddAnimalCapacitiesToUnusedFields;
+            this.AddCapacitiesToUnusedRows = new Dictionary<RowType, Dictionary<AnimalType, int>>();
         }
         public ActionType ActionType { get; set; }
         public List<IAction> FollowUpActions { get; set; }

@@ -8,6 +8,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public AddDiscountAction()
         {
             this.ActionType = ActionType.AddDiscount;
+            this.DiscountDict = new Dictionary<RessourceType, int>();
         }
         public ActionType ActionType { get; set; }
         public List<IAction> FollowUpActions { get; set; }

@@ -9,6 +9,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public AdditionalReproductionAction()
         {
             this.ActionType = ActionType.AdditionalReproduction;
+            this.Preconditions = new List<IPrecondition>();
         }
         public ActionType ActionType { get; set; }
         public List<IAction> FollowUpActions { get; set; }

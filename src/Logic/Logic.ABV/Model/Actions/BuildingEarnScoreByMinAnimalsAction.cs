@@ -10,6 +10,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public BuildingEarnScoreByMinAnimalsAction()
         {
             this.ActionType = ActionType.BuildingEarnScoreByMinAnimals;
+            this.ScoreByAnimals = new Dictionary<AnimalType, KeyValuePair<int, int>>();
         }
         public ActionType ActionType { get; set; }
         public List<IAction> FollowUpActions { get; set; }

@@ -8,6 +8,8 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public OptionalAction()
         {
             this.ActionType = ActionType.Optional;
+            this.FollowUpActions = new List<IAction>();
+            this.Preconditions = new List<IPrecondition>();
         }
         public ActionType ActionType { get; set; }
         public List<IAction> FollowUpActions { get; set; }

@@ -8,6 +8,8 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public PlayerEarnAnimalAction()
         {
             this.ActionType = ActionType.PlayerEarnAnimal;
+            this.EarnedAnimals = new Dictionary<AnimalType, int>();
+            this.FollowUpActions = new List<IAction>();
         }
         public Dictionary<AnimalType, int> EarnedAnimals { get; set; }
         public ActionType ActionType { get; set; }

@@ -8,6 +8,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public PlayerEarnChosenRessourceAction()
         {
             this.ActionType = ActionType.PlayerEarnChosenRessource;
+            this.Preconditions = new List<IPrecondition>();
         }
         public ActionType ActionType { get; set; }
         public List<IAction> FollowUpActions { get; set; }

@@ -9,6 +9,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public SetAnimalCapacityAction()
         {
             this.ActionType = ActionType.SetAnimalCapacity;
+            this.AnimalCapacities = new Dictionary<AnimalType, int>();
         }
         public ActionType ActionType { get; set; }
         public List<IAction> FollowUpActions { get; set; }

@@ -7,6 +7,7 @@ namespace garvoVo.Logic.ABV.Model.Preconditions
         public MinAnimalAmountPrecondition()
         {
             this.PreconditionType = PreconditionType.MinAnimalAmount;
+            this.Animals = new Dictionary<AnimalType, int>();
         }
         public Dictionary<AnimalType, int> Animals { get; set; }
         public PreconditionType PreconditionType { get; set; }

@@ -8,6 +8,7 @@ namespace garvoVo.Logic.ABV.Model.Preconditions
         public RowEmptySpacePrecondition()
         {
             this.PreconditionType = PreconditionType.RowEmptySpace;
+            this.RowTypes = new List<RowType>();
         }
         public PreconditionType PreconditionType { get; set; }
         public bool Blocking { get; set; }

@@ -13,6 +13,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public BuildingSetScoreAction()
         {
             this.ActionType = ActionType.BuildingSetScore;
+            this.Preconditions = new List<IPrecondition>();
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public PayAnimalAction()
         {
             this.ActionType = ActionType.PayAnimal;
+            this.PayDictionary = new Dictionary<AnimalType, int>();
         }
 
         /// <summary>

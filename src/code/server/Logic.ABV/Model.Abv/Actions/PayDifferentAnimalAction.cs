@@ -13,6 +13,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public PayDifferentAnimalAction()
         {
             this.ActionType = ActionType.PayDifferentAnimal;
+            this.FollowUpActions = new List<IAction>();
         }
 
         /// <summary>

@@ -13,6 +13,9 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public PayRessourceAction()
         {
             this.ActionType = ActionType.PayRessource;
+            this.FollowUpActions = new List<IAction>();
+            this.PayDictionary = new Dictionary<RessourceType, int>();
+            this.Preconditions = new List<IPrecondition>();
         }
 
         /// <summary>

@@ -13,6 +13,8 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public PlaceBorderAction()
         {
             this.ActionType = ActionType.PlaceBorderAction;
+            this.PayDictionary = new Dictionary<RessourceType, int>();
+            this.Preconditions = new List<IPrecondition>();
         }
 
         /// <summary>

@@ -13,6 +13,8 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public PlaceBuildingAction()
         {
             this.ActionType = ActionType.PlaceBuilding;
+            this.FollowUpActions = new List<IAction>();
+            this.Preconditions = new List<IPrecondition>();
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public PlaceFutterTrogAction()
         {
             this.ActionType = ActionType.PlaceFutterTrog;
+            this.Preconditions = new List<IPrecondition>();
         }
 
         /// <summary>

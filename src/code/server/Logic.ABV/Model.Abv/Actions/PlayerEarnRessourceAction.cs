@@ -13,6 +13,7 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public PlayerEarnRessourceAction()
         {
             this.ActionType = ActionType.PlayerEarnRessource;
+            this.Ressources = new Dictionary<RessourceType, int>();
         }
 
         /// <summary>

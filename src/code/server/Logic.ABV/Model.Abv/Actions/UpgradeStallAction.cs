@@ -13,6 +13,8 @@ namespace garvoVo.Logic.ABV.Model.Actions
         public UpgradeStallAction()
         {
             this.ActionType = ActionType.UpgradeStall;
+            this.PayDictionary = new Dictionary<RessourceType, int>();
+            this.Preconditions = new List<IPrecondition>();
         }
 
         /// <summary>
