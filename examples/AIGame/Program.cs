@@ -94,14 +94,20 @@ namespace garvoVo.Logic.ABV.Examples
         private void AnswerPlacing(Guid playerId, Action<IabvAI, Player> call)
         {
             placing[playerId] = () => call(ais[playerId], Game.Players[playerId]);
-            answers.Enqueue(placing[playerId]);
+            PlaceAgain(playerId);
+        }
+
+        // the player places animals until it ends its action or turn; a call queued before that is dropped
+        private void PlaceAgain(Guid playerId)
+        {
+            answers.Enqueue(() => { if (placing.TryGetValue(playerId, out Action place)) place(); });
         }
 
         private void AnimalsMoved(Guid playerId)
         {
             IabvAI ai = ais[playerId];
-            if ((ai as ABVTemplateAI)?.ReactToAnimalPlacement() ?? ((ABVTestAI)ai).ReactToAnimalPlacement())
-                answers.Enqueue(placing[playerId]);
+            if (placing.ContainsKey(playerId) && ((ai as ABVTemplateAI)?.ReactToAnimalPlacement() ?? ((ABVTestAI)ai).ReactToAnimalPlacement()))
+                PlaceAgain(playerId);
         }
 
         void IABVMessageManager.DisplayFillPhase(int roundIndex) => log("Round " + roundIndex);
@@ -142,8 +148,18 @@ namespace garvoVo.Logic.ABV.Examples
             GameLogicController.PlaceWorker(Game, targetField, playerid, this);
         }
 
-        void IABVMessageManager.RequestEndAction(Guid playerId) => GameLogicController.EndAction(Game, playerId, this);
-        void IABVMessageManager.RequestEndTurn(Guid playerId) => GameLogicController.EndTurn(Game, playerId, this);
+        void IABVMessageManager.RequestEndAction(Guid playerId)
+        {
+            placing.Remove(playerId);
+            GameLogicController.EndAction(Game, playerId, this);
+        }
+
+        void IABVMessageManager.RequestEndTurn(Guid playerId)
+        {
+            placing.Remove(playerId);
+            GameLogicController.EndTurn(Game, playerId, this);
+        }
+
         void IABVMessageManager.RequestPlaceAnimal(Guid playerId, AnimalType animaltype, int amount, int targetFarmField) => GameLogicController.PlaceAnimal(Game, playerId, animaltype, targetFarmField, amount, this);
         void IABVMessageManager.RequestRemoveAnimal(Guid playerId, AnimalType animalType, int targetField, int amount) => GameLogicController.RemoveAnimal(Game, playerId, animalType, targetField, amount, this);
         void IABVMessageManager.RequestCompleteActionPlaceObject(Guid playerId, List<int> targetObjectIds) => GameLogicController.CompleteActionPlaceObjects(Game, playerId, targetObjectIds, this);

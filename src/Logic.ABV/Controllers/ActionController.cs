@@ -48,7 +48,7 @@ namespace garvoVo.Logic.ABV.Controllers
                     bool localfailed = true;
                     foreach (IPrecondition precondition in moveaction.Preconditions)
                     {
-                        if (!PreconditionController.EvaluatePrecondition(precondition, game, game.Players[game.PlayerOneID], false))
+                        if (!PreconditionController.EvaluatePrecondition(precondition, game, activeplayer, false))
                         {
                             localfailed = false;
                             break;

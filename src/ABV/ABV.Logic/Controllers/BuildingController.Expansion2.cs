@@ -435,7 +435,12 @@ namespace garvoVo.Logic.ABV.Controllers
                             {
                                 new PlaceBorderAction
                                 {
-                                    FreeAmount = 2,
+                                    FreeAmount = 1,
+                                    Repeatable = true,
+                                    PayDictionary =
+                                    {
+                                        [RessourceType.Wood] = 1
+                                    },
                                     Preconditions =
                                     {
                                         new MinBorderPrecondition

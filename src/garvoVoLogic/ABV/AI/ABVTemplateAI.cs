@@ -618,7 +618,8 @@ namespace garvoVo.Logic.ABV.AI
             {
                 if (farmfield.Building == BuildingType.Wohnhuette ||
                     farmfield.Building == BuildingType.Blockhuette ||
-                    farmfield.Building == BuildingType.Wohnstallhaus)
+                    farmfield.Building == BuildingType.Wohnstallhaus ||
+                    farmfield.Building == BuildingType.Fachwerkhaus)
                     return farmfield;
             }
             throw new Exception("AI cant find the starting farmfield");
@@ -1354,7 +1355,7 @@ namespace garvoVo.Logic.ABV.AI
                     }
                 }
             }
-            else if (optimizedanimalsthisround)
+            else
             {
                 if (game.MetaGameInfos.GameEnded) return;
                 optimizedanimalsthisround = false;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using garvoVo.Logic.ABV.Controllers;
 using garvoVo.Logic.ABV.Model;
+using garvoVo.Logic.ABV.Model.Actions;
 using garvoVo.Logic.ABV.Model.Preconditions;
 
 namespace garvoVo.Logic.ABV.AI
@@ -19,21 +20,7 @@ namespace garvoVo.Logic.ABV.AI
 
         public void DoPlaceWorker(Game game, Player player, IABVMessageManager messageManager) {
             placinganimals = false;
-            bool buildingAvailable = false;
-            foreach (BuildingType type in game.AvailableBuildings) {
-                Building building = game.AllBuildings[type];
-                bool possible = true;
-                foreach (IPrecondition condition in building.BuildAction.Preconditions) {
-                    bool result = PreconditionController.EvaluatePrecondition(condition, game, player, true);
-                    if (!result) {
-                        possible = false;
-                    }
-                }
-                if (possible) {
-                    buildingAvailable = true;
-                    break;
-                }
-            }
+            bool buildingAvailable = AffordableBuilding(game, player) != BuildingType.None;
             if (buildingAvailable && game.ActionFields[ActionFieldType.Sondergebaeude1].OccupiedBy == Guid.Empty) {
                 messageManager.RequestPlaceWorker(player.Id, ActionFieldType.Sondergebaeude1);
             } else if (buildingAvailable && game.ActionFields[ActionFieldType.Sondergebaeude2].OccupiedBy == Guid.Empty) {
@@ -43,13 +30,13 @@ namespace garvoVo.Logic.ABV.AI
             } else if (game.ActionFields[ActionFieldType.Erweitern].OccupiedBy == Guid.Empty && game.EarnFarmFieldsLeft > 0) {
                 messageManager.RequestPlaceWorker(player.Id, ActionFieldType.Erweitern);
 
-            } else if (player.Farm.RessourcePool.Ressources[RessourceType.Wood] > 3 && game.ActionFields[ActionFieldType.Zaeune].OccupiedBy == Guid.Empty && player.Farm.RessourcePool.Borders > 0) {
+            } else if (player.Farm.RessourcePool.Ressources[RessourceType.Wood] > 3 && game.ActionFields[ActionFieldType.Zaeune].OccupiedBy == Guid.Empty && player.Farm.RessourcePool.Borders > 0 && !Blocked(game, player, ActionFieldType.Zaeune)) {
                 messageManager.RequestPlaceWorker(player.Id, ActionFieldType.Zaeune);
 
-            } else if (player.Farm.RessourcePool.Ressources[RessourceType.Wood] > 3 && game.ActionFields[ActionFieldType.Futtertrog].OccupiedBy == Guid.Empty) {
+            } else if (player.Farm.RessourcePool.Ressources[RessourceType.Wood] > 3 && game.ActionFields[ActionFieldType.Futtertrog].OccupiedBy == Guid.Empty && !Blocked(game, player, ActionFieldType.Futtertrog)) {
                 messageManager.RequestPlaceWorker(player.Id, ActionFieldType.Futtertrog);
 
-            } else if (player.Farm.RessourcePool.Ressources[RessourceType.Stone] >= 3 && player.Farm.RessourcePool.Ressources[RessourceType.Reed] >= 1 && game.StallStallungLeft > 0 && game.ActionFields[ActionFieldType.Stallbau].OccupiedBy == Guid.Empty) {
+            } else if (player.Farm.RessourcePool.Ressources[RessourceType.Stone] >= 3 && player.Farm.RessourcePool.Ressources[RessourceType.Reed] >= 1 && game.StallStallungLeft > 0 && game.ActionFields[ActionFieldType.Stallbau].OccupiedBy == Guid.Empty && !Blocked(game, player, ActionFieldType.Stallbau)) {
                 messageManager.RequestPlaceWorker(player.Id, ActionFieldType.Stallbau);
 
             } else if (game.StartPlayer != player.Id && game.ActionFields[ActionFieldType.StartspielerHolz].OccupiedBy == Guid.Empty) {
@@ -73,6 +60,17 @@ namespace garvoVo.Logic.ABV.AI
             } else {
                 GetRandomFreeGatheringField(game, player, messageManager);
             }
+        }
+
+        private bool Blocked(Game game, Player player, ActionFieldType fieldType) {
+            foreach (IAction action in game.ActionFields[fieldType].OnUseAction) {
+                foreach (IPrecondition condition in action.Preconditions ?? new List<IPrecondition>()) {
+                    if (condition.Blocking && !PreconditionController.EvaluatePrecondition(condition, game, player, true)) {
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         private void GetRandomFreeGatheringField(Game game, Player player, IABVMessageManager messageManager) {
@@ -134,7 +132,7 @@ namespace garvoVo.Logic.ABV.AI
 
         public void DoUpgradeStall(Game game, Player player, IABVMessageManager messageManager) {
             foreach (KeyValuePair<int, FarmField> pair in player.Farm.FarmFields) {
-                if (pair.Value.Building == BuildingType.Stall) {
+                if (pair.Value.Building == BuildingType.Stall || pair.Value.Building == BuildingType.Schweinestall || pair.Value.Building == BuildingType.Kuhstall) {
                     messageManager.RequestCompleteActionPlaceObject(player.Id, new List<int> { pair.Key });
                     break;
                 }
@@ -150,7 +148,8 @@ namespace garvoVo.Logic.ABV.AI
         }
 
         public void DoOptional(Game game, Player player, IABVMessageManager messageManager) {
-            messageManager.RequestCompleteActionOptional(player.Id, true);
+            bool choosesBuilding = game.PlayerRoundDescriptions[player.Id].ActionToComplete.Preconditions.Exists(condition => condition is CanAffordSpecialBuildingPrecondition);
+            messageManager.RequestCompleteActionOptional(player.Id, !choosesBuilding || AffordableBuilding(game, player) != BuildingType.None);
         }
 
         public bool ReactToAnimalPlacement() {
@@ -158,6 +157,10 @@ namespace garvoVo.Logic.ABV.AI
         }
 
         public void DoChooseSpecialBuilding(Game game, Player player, IABVMessageManager messageManager) {
+            messageManager.RequestCompleteActionChooseBuilding(player.Id, AffordableBuilding(game, player));
+        }
+
+        private BuildingType AffordableBuilding(Game game, Player player) {
             foreach (BuildingType type in game.AvailableBuildings) {
                 if (type == BuildingType.Hofladen) {
                     continue;
@@ -171,10 +174,10 @@ namespace garvoVo.Logic.ABV.AI
                     }
                 }
                 if (possible) {
-                    messageManager.RequestCompleteActionChooseBuilding(player.Id, type);
-                    break;
+                    return type;
                 }
             }
+            return BuildingType.None;
         }
 
         public void DoPlayerEarnChosenAnimal(Game game, Player player, List<AnimalType> animalTypes, IABVMessageManager messageManager) {
