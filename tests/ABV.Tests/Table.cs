@@ -8,6 +8,8 @@ using garvoVo.BaseLogic.MatchMaking;
 using garvoVo.BaseLogic.Social;
 using garvoVo.Logic.ABV.Controllers;
 using garvoVo.Logic.ABV.Model;
+using garvoVo.Logic.ABV.Model.Actions;
+using garvoVo.Logic.ABV.Model.Preconditions;
 
 namespace garvoVo.Logic.ABV.Tests
 {
@@ -87,6 +89,39 @@ namespace garvoVo.Logic.ABV.Tests
                 FarmController.RecalculateAnimalCapacity(player.Farm, Game);
                 GameLogicController.PlaceAnimal(Game, player.Id, animal, field.Id, 1, Host);
             }
+        }
+
+        public Dictionary<RessourceType, int> Cost(BuildingType type)
+        {
+            IAction build = Game.AllBuildings[type].BuildAction;
+            return build is UpgradeStallAction upgrade ? upgrade.PayDictionary : ((PayRessourceAction)build).PayDictionary;
+        }
+
+        /// <summary>Gives the player what the building costs, then builds it through Sondergebaeude1 as a player would.</summary>
+        public void Build(Player player, BuildingType type)
+        {
+            IAction build = Game.AllBuildings[type].BuildAction;
+            Dictionary<RessourceType, int> pool = Give(player, 0, 0, 0);
+            foreach (KeyValuePair<RessourceType, int> price in Cost(type))
+                pool[price.Key == RessourceType.WoodOrStone ? RessourceType.Wood : price.Key] = price.Value;
+            foreach (MinAnimalAmountPrecondition animals in build.Preconditions.OfType<MinAnimalAmountPrecondition>())
+                foreach (KeyValuePair<AnimalType, int> animal in animals.Animals)
+                    GiveAnimals(player, animal.Key, animal.Value);
+            foreach (UnusedFarmfieldPrecondition unused in build.Preconditions.OfType<UnusedFarmfieldPrecondition>())
+                FarmController.AddFarmFieldRow(player.Farm, BorderDirection.Left, Game);
+            FarmField stall = EmptyField(player, RowType.Middle);
+            if (build is UpgradeStallAction)
+            {
+                stall.Building = BuildingType.Stall;
+                player.Farm.StallBuilt = 1;
+            }
+
+            GameLogicController.PlaceWorker(Game, ActionFieldType.Sondergebaeude1, player.Id, Host);
+            GameLogicController.CompleteActionChooseBuilding(Game, player.Id, type, Host);
+            if (build is UpgradeStallAction)
+                GameLogicController.CompleteActionPlaceObjects(Game, player.Id, new List<int> { stall.Id }, Host);
+            else if (Round(player).ActionToComplete is PlaceBuildingAction)
+                GameLogicController.CompleteActionPlaceObjects(Game, player.Id, new List<int> { EmptyField(player, RowType.Bottom).Id }, Host);
         }
     }
 }
