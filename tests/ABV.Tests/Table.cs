@@ -123,5 +123,14 @@ namespace garvoVo.Logic.ABV.Tests
             else if (Round(player).ActionToComplete is PlaceBuildingAction)
                 GameLogicController.CompleteActionPlaceObjects(Game, player.Id, new List<int> { EmptyField(player, RowType.Bottom).Id }, Host);
         }
+
+        /// <summary>Both players put their remaining workers on the free gathering fields until the work phase is over.</summary>
+        public void FinishWorkPhase()
+        {
+            var fields = new[] { ActionFieldType.Holz3, ActionFieldType.Stein1, ActionFieldType.Stein2, ActionFieldType.Baustoffe, ActionFieldType.StartspielerHolz, ActionFieldType.Dorfteich };
+            int round = Game.CurrentRound;
+            while (Game.GamePhase == GamePhase.Work && Game.CurrentRound == round)
+                GameLogicController.PlaceWorker(Game, fields.First(field => Game.ActionFields[field].OccupiedBy == Guid.Empty), Game.CurrentPlayer, Host);
+        }
     }
 }
