@@ -56,5 +56,25 @@ namespace garvoVo.Logic.ABV.Tests
             Assert.Equal(1, bert.Farm.RessourcePool.Animals[AnimalType.Cow]);
             Assert.Equal(1, table.Game.CurrentRound);
         }
+
+        [Fact]
+        public void Before_the_sixth_round_Hofbrunnen_gives_its_owner_a_free_trough()
+        {
+            var table = new Table("Hofbrunnen");
+            Player anna = table.Current, bert = table.Other;
+            GameLogicController.PlaceWorker(table.Game, ActionFieldType.Holz3, anna.Id, table.Host);
+            table.Build(bert, BuildingType.Hofbrunnen);
+            foreach (FarmField field in anna.Farm.FarmFields.Values)
+                field.FutterTrog = true;
+            table.Game.CurrentRound = 4;
+
+            table.FinishWorkPhase();
+
+            Assert.Equal(GamePhase.BeforeFill2, table.Game.GamePhase);
+            Assert.Equal(new object[] { 1, new Dictionary<RessourceType, int>(), bert.Id, 1 }, table.Calls.Calls.Last().Args);
+            GameLogicController.CompleteActionPlaceObjects(table.Game, bert.Id, new List<int> { table.EmptyField(bert).Id }, table.Host);
+            Assert.Equal(5, table.Game.CurrentRound);
+            Assert.Equal(9, table.Game.FutterTrogLeft);
+        }
     }
 }

@@ -225,7 +225,7 @@ namespace garvoVo.Logic.ABV.Controllers
                         bool canexecute = true;
                         foreach (IPrecondition precondition in action.Preconditions)
                         {
-                            if (!PreconditionController.EvaluatePrecondition(precondition, game, game.Players[game.PlayerOneID], false))
+                            if (!PreconditionController.EvaluatePrecondition(precondition, game, game.Players[game.PlayerTwoID], false))
                             {
                                 canexecute = false;
                                 break;
