@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using garvoVo.Logic.ABV.Controllers;
 using garvoVo.Logic.ABV.Model;
+using garvoVo.Logic.ABV.Model.Preconditions;
 using Xunit;
 
 namespace garvoVo.Logic.ABV.Tests
@@ -31,6 +32,42 @@ namespace garvoVo.Logic.ABV.Tests
                 Assert.All(table.Calls.Calls.Where(call => call.Name == "DisplayPayRessource").SelectMany(call => (Dictionary<RessourceType, int>)call.Args[0]),
                            paid => Assert.Equal(cost.TryGetValue(paid.Key, out int price) ? price : cost[RessourceType.WoodOrStone], paid.Value));
             }
+        }
+
+        [Fact]
+        public void A_building_chosen_through_Anlehnhaus_is_placed_next_to_it()
+        {
+            var table = new Table("Anlehnhaus", "Kontor");
+            Player anna = table.Current;
+            table.Give(anna, 2, 3, 0);
+            FarmField corner = anna.Farm.LastTopLeftField();
+
+            GameLogicController.PlaceWorker(table.Game, ActionFieldType.Sondergebaeude1, anna.Id, table.Host);
+            GameLogicController.CompleteActionChooseBuilding(table.Game, anna.Id, BuildingType.Anlehnhaus, table.Host);
+            GameLogicController.CompleteActionPlaceObjects(table.Game, anna.Id, new List<int> { corner.Id }, table.Host);
+            Assert.Equal("Optional_Anlehnhaus", table.Calls.Calls.Last().Args[0]);
+            GameLogicController.CompleteActionOptional(table.Game, anna.Id, true, table.Host);
+            GameLogicController.CompleteActionChooseBuilding(table.Game, anna.Id, BuildingType.Kontor, table.Host);
+            Assert.Equal(new object[] { BuildingType.Kontor, anna.Id }, table.Calls.Calls.Last().Args);
+            GameLogicController.CompleteActionPlaceObjects(table.Game, anna.Id, new List<int> { corner.RightNeighbour(anna.Farm).Id }, table.Host);
+
+            Assert.Equal(BuildingType.Kontor, corner.RightNeighbour(anna.Farm).Building);
+            Assert.Equal(new[] { 0, 0, 0 }, anna.Farm.RessourcePool.Ressources.Values);
+        }
+
+        [Fact]
+        public void Eckhaus_needs_an_empty_corner()
+        {
+            var table = new Table("Eckhaus");
+            Player anna = table.Current;
+            var corner = new EmptyCornerPrecondition();
+            Assert.True(PreconditionController.EvaluatePrecondition(corner, table.Game, anna, true));
+
+            foreach (FarmField field in anna.Farm.FarmFields.Values.Where(field => field.RowType != RowType.Middle && field.Building == BuildingType.None))
+                field.Building = BuildingType.Stall;
+
+            Assert.False(PreconditionController.EvaluatePrecondition(corner, table.Game, anna, true));
+            Assert.Contains(table.Game.AllBuildings[BuildingType.Eckhaus].BuildAction.Preconditions, condition => condition is EmptyCornerPrecondition);
         }
     }
 }

@@ -229,7 +229,7 @@ namespace garvoVo.Logic.ABV.Controllers
         {
             var baPrecondition = (NextToBuildingPrecondition)precondition;
 
-            if (game.PlayerRoundDescriptions[activePlayer.Id].SelectedObjIDs.Count == 0)
+            if (!(game.PlayerRoundDescriptions[activePlayer.Id].ActionToComplete is Model.Actions.PlaceBuildingAction))
                 return activePlayer.Farm.FarmFields[activePlayer.Farm.Buildings[baPrecondition.BuildingType]].HasUnusedNeighbour(activePlayer.Farm);
 
             var farmfieldIndex = (int)game.PlayerRoundDescriptions[activePlayer.Id].SelectedObjIDs[0];
