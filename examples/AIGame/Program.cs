@@ -8,7 +8,6 @@ using garvoVo.BaseLogic.Social;
 using garvoVo.Logic.ABV.AI;
 using garvoVo.Logic.ABV.Controllers;
 using garvoVo.Logic.ABV.Model;
-using garvoVo.Logic.ABV.Model.Actions;
 
 namespace garvoVo.Logic.ABV.Examples
 {
