@@ -47,6 +47,32 @@ namespace garvoVo.Logic.ABV.Tests
         }
 
         [Fact]
+        public void With_Baubetrieb_a_player_builds_a_stall_on_a_chosen_trough_for_two_stone()
+        {
+            var table = new Table("Baubetrieb");
+            Player anna = table.Current, bert = table.Other;
+            table.Build(anna, BuildingType.Baubetrieb);
+            GameLogicController.PlaceWorker(table.Game, ActionFieldType.Holz3, bert.Id, table.Host);
+            table.Give(anna, 0, 3, 0);
+            FarmField trough = table.EmptyField(anna, RowType.Top);
+            GameLogicController.PlaceWorker(table.Game, ActionFieldType.Futtertrog, anna.Id, table.Host);
+            GameLogicController.CompleteActionPlaceObjects(table.Game, anna.Id, new List<int> { trough.Id }, table.Host);
+            int stallsLeft = table.Game.StallStallungLeft;
+            Assert.Equal(anna.Id, table.Game.CurrentPlayer);
+
+            GameLogicController.AdditionalAction(table.Game, anna.Id, "Optional_Baubetrieb", table.Host);
+            GameLogicController.CompleteActionOptional(table.Game, anna.Id, true, table.Host);
+            Assert.Equal("InteractionPlaceBuilding", table.Calls.Calls.Last().Name);
+            GameLogicController.CompleteActionPlaceObjects(table.Game, anna.Id, new List<int> { trough.Id }, table.Host);
+
+            Assert.Equal(BuildingType.Stall, trough.Building);
+            Assert.Equal(1, anna.Farm.RessourcePool.Ressources[RessourceType.Stone]);
+            Assert.Equal(1, anna.Farm.StallBuilt);
+            Assert.Equal(stallsLeft - 1, table.Game.StallStallungLeft);
+            Assert.Equal(bert.Id, table.Game.CurrentPlayer);
+        }
+
+        [Fact]
         public void Chosen_ressources_and_animals_are_earned()
         {
             var table = new Table("Hofladen");

@@ -730,6 +730,7 @@ namespace garvoVo.Logic.ABV.Controllers
                                                 {
                                                     new PlaceBuildingAction
                                                     {
+                                                        BuildingType = BuildingType.Stall,
                                                         Preconditions =
                                                         {
                                                             new OnUnbuiltFuttertrogPrecondition()

@@ -67,6 +67,9 @@ namespace garvoVo.Logic.ABV.Controllers
 
         private static bool EvaluateOnUnbuiltFuttertrogPrecondition(IPrecondition precondition, Game game, Model.Player activePlayer)
         {
+            if (!(game.PlayerRoundDescriptions[activePlayer.Id].ActionToComplete is Model.Actions.PlaceBuildingAction))
+                return EvaluateUnbuiltFuttertrogPrecondition(precondition, game, activePlayer);
+
             var selectedField = game.PlayerRoundDescriptions[activePlayer.Id].SelectedObjIDs[0];
             var farmfield = activePlayer.Farm.FarmFields[selectedField];
 
