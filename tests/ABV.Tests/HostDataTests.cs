@@ -55,6 +55,8 @@ namespace garvoVo.Logic.ABV.Tests
             bert.Stats.BreedAnimals(new Dictionary<AnimalType, int> { [AnimalType.Cow] = 2 });
             bert.Stats.AddBuilding(BuildingType.Kontor);
             bert.Stats.WonMatches = 1;
+            bert.Stats.HighestELOScore = 1500;
+            bert.Stats.CurrentELOScore = 1400;
 
             var both = (Statistics)anna.Stats.Combine(anna.Stats, bert.Stats);
 
@@ -64,6 +66,7 @@ namespace garvoVo.Logic.ABV.Tests
             Assert.Equal(2, both.BuildingBuilt[BuildingType.Kontor]);
             Assert.Equal(3, both.MaxRessourcesOnHand[RessourceType.Wood]);
             Assert.Equal(1, both.WonMatches);
+            Assert.Equal(1400, both.CurrentELOScore);
         }
     }
 }

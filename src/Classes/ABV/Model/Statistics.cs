@@ -191,7 +191,7 @@ namespace garvoVo.Logic.ABV.Model
             }
 
             result.HighestELOScore = first.HighestELOScore > second.HighestELOScore ? first.HighestELOScore : second.HighestELOScore;
-            result.CurrentELOScore = second.HighestELOScore;
+            result.CurrentELOScore = second.CurrentELOScore;
 
             if(second.AverageRankedScore> 0)
             {
