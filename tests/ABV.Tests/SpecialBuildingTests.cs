@@ -56,6 +56,27 @@ namespace garvoVo.Logic.ABV.Tests
         }
 
         [Fact]
+        public void Biohof_doubles_the_single_animal_of_a_pasture_on_the_field_where_it_stands()
+        {
+            var table = new Table("Biohof");
+            Player anna = table.Current;
+            FarmField first = table.EmptyField(anna, RowType.Top), second = first.RightNeighbour(anna.Farm);
+            foreach (int border in new[] { first.FarmFieldBorders[BorderDirection.Left], first.FarmFieldBorders[BorderDirection.Top], first.FarmFieldBorders[BorderDirection.Bottom],
+                                           second.FarmFieldBorders[BorderDirection.Top], second.FarmFieldBorders[BorderDirection.Bottom], second.FarmFieldBorders[BorderDirection.Right] })
+                anna.Farm.FarmFieldBorders[border].Occupied = true;
+            FarmController.RecalculateAnimalCapacity(anna.Farm, table.Game);
+            anna.Farm.RessourcePool.Animals[AnimalType.Cow] = 1;
+            GameLogicController.PlaceAnimal(table.Game, anna.Id, AnimalType.Cow, second.Id, 1, table.Host);
+
+            table.Build(anna, BuildingType.Biohof);
+
+            Assert.Equal(2, second.CurrentAnimalsPresent[AnimalType.Cow]);
+            Assert.Empty(first.CurrentAnimalsPresent);
+            Assert.Equal(2, anna.Farm.RessourcePool.Animals[AnimalType.Cow]);
+            Assert.Equal(2, anna.Farm.PlacedAnimals[AnimalType.Cow]);
+        }
+
+        [Fact]
         public void Eckhaus_needs_an_empty_corner()
         {
             var table = new Table("Eckhaus");

@@ -119,6 +119,46 @@ namespace garvoVo.Logic.ABV.Tests
             Assert.Equal(1, anna.Farm.RessourcePool.Ressources[RessourceType.Wood]);
             Assert.Equal(8, table.Game.FutterTrogLeft);
             Assert.Equal(1, anna.Farm.FarmFields[fields[0]].AnimalCapacities[AnimalType.Any]);
+
+            var free = new Table();
+            free.Current.Discounts[RessourceType.Wood] = 3;
+            GameLogicController.PlaceWorker(free.Game, ActionFieldType.Futtertrog, free.Current.Id, free.Host);
+            Assert.Equal(10, free.Calls.Calls.Last(call => call.Name == "InteractionPlaceFutterTrog").Args[0]);
+        }
+
+        [Fact]
+        public void With_a_wood_discount_Stallungen_upgrades_a_stall_for_a_wood_less()
+        {
+            var table = new Table("Saegewerk");
+            Player anna = table.Current, bert = table.Other;
+            table.Build(anna, BuildingType.Saegewerk);
+            GameLogicController.PlaceWorker(table.Game, ActionFieldType.Holz3, bert.Id, table.Host);
+            FarmField stall = table.EmptyField(anna, RowType.Middle);
+            stall.Building = BuildingType.Stall;
+            anna.Farm.StallBuilt = 1;
+            table.Give(anna, 4, 0, 0);
+
+            GameLogicController.PlaceWorker(table.Game, ActionFieldType.Stallungen, anna.Id, table.Host);
+            Assert.Equal(1, table.Calls.Calls.Last(call => call.Name == "InteractionUpgradeStall").Args[3]);
+            GameLogicController.CompleteActionPlaceObjects(table.Game, anna.Id, new List<int> { stall.Id }, table.Host);
+            GameLogicController.CompleteActionChooseRessource(table.Game, anna.Id, RessourceType.Wood, table.Host);
+
+            Assert.Equal(BuildingType.Stallung, stall.Building);
+            Assert.Equal(0, anna.Farm.RessourcePool.Ressources[RessourceType.Wood]);
+        }
+
+        [Fact]
+        public void With_Baustoffdepot_Baustoffe_also_takes_a_wood_from_a_free_Holz3()
+        {
+            var table = new Table("Baustoffdepot");
+            Player anna = table.Current, bert = table.Other;
+            table.Build(anna, BuildingType.Baustoffdepot);
+            GameLogicController.PlaceWorker(table.Game, ActionFieldType.Stein1, bert.Id, table.Host);
+
+            GameLogicController.PlaceWorker(table.Game, ActionFieldType.Baustoffe, anna.Id, table.Host);
+
+            Assert.Equal(new[] { 2, 1, 1 }, anna.Farm.RessourcePool.Ressources.Values);
+            Assert.Equal(2, table.Game.ActionFields[ActionFieldType.Holz3].RessourcePool.Ressources[RessourceType.Wood]);
         }
     }
 }

@@ -367,8 +367,8 @@ namespace garvoVo.Logic.ABV.Controllers
 
                 if(animalcount == 1)
                 {
-                    FarmField field = activeplayer.Farm.FarmFields[pasture.FarmFields.First()];
-                    List<AnimalType> alltypes = new List<AnimalType>(field.CurrentAnimalsPresent.Keys);
+                    FarmField field = activeplayer.Farm.FarmFields[pasture.FarmFields.First(fieldid => activeplayer.Farm.FarmFields[fieldid].CurrentAnimalsPresent.Values.Sum() == 1)];
+                    List<AnimalType> alltypes = field.CurrentAnimalsPresent.Where(kvp => kvp.Value == 1).Select(kvp => kvp.Key).ToList();
                     foreach(AnimalType type in alltypes)
                     {
                         field.CurrentAnimalsPresent[type] += 1;
@@ -567,6 +567,7 @@ namespace garvoVo.Logic.ABV.Controllers
                 foreach(KeyValuePair<RessourceType,int> kvp in castAction.Ressources)
                 {
                     field.RessourcePool.Ressources[kvp.Key] -= kvp.Value;
+                    activeplayer.Farm.RessourcePool.Ressources[kvp.Key] += kvp.Value;
                 }
 
                 activeplayer.Stats.AddRessources(castAction.Ressources);
@@ -614,7 +615,7 @@ namespace garvoVo.Logic.ABV.Controllers
             game.PlayerRoundDescriptions[activeplayer.Id].ActionToComplete = action;
             game.PlayerRoundDescriptions[activeplayer.Id].ReplyType = ReplyType.RessourceReply;
 
-            if(castAction.PayDictionary.ContainsKey(RessourceType.WoodOrStone) || castAction.Repeatable)
+            if(castAction.PayDictionary.ContainsKey(RessourceType.WoodOrStone))
             {
                 if(activeplayer.Farm.RessourcePool.Ressources[RessourceType.Wood] >= castAction.PayDictionary[RessourceType.WoodOrStone] && activeplayer.Farm.RessourcePool.Ressources[RessourceType.Stone] < castAction.PayDictionary[RessourceType.WoodOrStone])
                 {
@@ -645,10 +646,10 @@ namespace garvoVo.Logic.ABV.Controllers
 
             if(castAction.Repeatable)
             {
-                maxamount = 0;
+                maxamount = activeplayer.Farm.RessourcePool.Borders;
                 foreach (KeyValuePair<RessourceType, int> kvp in castAction.PayDictionary)
                 {
-                    if (activeplayer.Farm.RessourcePool.Ressources[kvp.Key] / kvp.Value > maxamount)
+                    if (activeplayer.Farm.RessourcePool.Ressources[kvp.Key] / kvp.Value < maxamount)
                         maxamount = activeplayer.Farm.RessourcePool.Ressources[kvp.Key] / kvp.Value;
                 }
             }
@@ -756,11 +757,11 @@ namespace garvoVo.Logic.ABV.Controllers
 
             if (castAction.Repeatable)
             {
-                maxamount = 0;
+                maxamount = game.FutterTrogLeft;
                 foreach (KeyValuePair<RessourceType, int> kvp in payDict)
                 {
                     int checkvalue = kvp.Value;
-                    if (activeplayer.Farm.RessourcePool.Ressources[kvp.Key] / checkvalue > maxamount)
+                    if (checkvalue > 0 && activeplayer.Farm.RessourcePool.Ressources[kvp.Key] / checkvalue < maxamount)
                         maxamount = activeplayer.Farm.RessourcePool.Ressources[kvp.Key] / checkvalue;
                 }
             }
@@ -810,7 +811,7 @@ namespace garvoVo.Logic.ABV.Controllers
                     {
                         int woodamount = 0;
                         int stoneamount = 0;
-                        if (activeplayer.Farm.RessourcePool.Ressources[RessourceType.Wood] / kvp.Value > maxamount)
+                        if (activeplayer.Farm.RessourcePool.Ressources[RessourceType.Wood] + (activeplayer.Discounts.ContainsKey(RessourceType.Wood) ? activeplayer.Discounts[RessourceType.Wood] : 0) >= kvp.Value)
                         {
                             int checkvalue = kvp.Value;
                             if(activeplayer.Discounts.ContainsKey(RessourceType.Wood))
@@ -819,7 +820,7 @@ namespace garvoVo.Logic.ABV.Controllers
                                 if (checkvalue < 0)
                                     checkvalue = 0;
                             }
-                            woodamount = activeplayer.Farm.RessourcePool.Ressources[RessourceType.Wood] / checkvalue;
+                            woodamount = checkvalue == 0 ? int.MaxValue / 2 : activeplayer.Farm.RessourcePool.Ressources[RessourceType.Wood] / checkvalue;
                         }
 
                         if (activeplayer.Farm.RessourcePool.Ressources[RessourceType.Stone] / kvp.Value > maxamount)
@@ -831,7 +832,7 @@ namespace garvoVo.Logic.ABV.Controllers
                                 if (checkvalue < 0)
                                     checkvalue = 0;
                             }
-                            stoneamount = activeplayer.Farm.RessourcePool.Ressources[RessourceType.Stone] / checkvalue;
+                            stoneamount = checkvalue == 0 ? int.MaxValue / 2 : activeplayer.Farm.RessourcePool.Ressources[RessourceType.Stone] / checkvalue;
                         }
 
                         maxamount = woodamount + stoneamount;
@@ -866,9 +867,10 @@ namespace garvoVo.Logic.ABV.Controllers
             {
                 if(kvp.Key == RessourceType.WoodOrStone)
                 {
-                    if(activeplayer.Farm.RessourcePool.Ressources[RessourceType.Stone] < kvp.Value && activeplayer.Farm.RessourcePool.Ressources[RessourceType.Wood] < kvp.Value)
+                    if(activeplayer.Farm.RessourcePool.Ressources[RessourceType.Stone] < kvp.Value && activeplayer.Farm.RessourcePool.Ressources[RessourceType.Wood] + (activeplayer.Discounts.ContainsKey(RessourceType.Wood) ? activeplayer.Discounts[RessourceType.Wood] : 0) < kvp.Value)
                     {
                         DoFollowupAction(action, game, activeplayer, messageManager);
+                        return;
                     }
                 }
                 else
@@ -876,6 +878,7 @@ namespace garvoVo.Logic.ABV.Controllers
                     if (activeplayer.Farm.RessourcePool.Ressources[kvp.Key] < kvp.Value)
                     {
                         DoFollowupAction(action, game, activeplayer, messageManager);
+                        return;
                     }
                 }
             }

@@ -423,7 +423,7 @@ namespace garvoVo.Logic.ABV.Controllers
             {
                 if( activePlayer.Discounts.ContainsKey(RessourceType.Wood) )
                 {
-                    return (activePlayer.Farm.RessourcePool.Ressources[RessourceType.Wood] - activePlayer.Discounts[RessourceType.Wood] >= amount) || // Have Wood, or
+                    return (activePlayer.Farm.RessourcePool.Ressources[RessourceType.Wood] >= amount - activePlayer.Discounts[RessourceType.Wood]) || // Have Wood, or
                             (activePlayer.Farm.RessourcePool.Ressources[RessourceType.Stone] >= amount); // Have Stone
                 } else
                 {
@@ -563,7 +563,7 @@ namespace garvoVo.Logic.ABV.Controllers
                 {
                     foreach (var abv_precondition in building.BuildAction.Preconditions)
                     {
-                        if (!EvaluatePrecondition(abv_precondition, game, activePlayer, false))
+                        if (!EvaluatePrecondition(abv_precondition, game, activePlayer, true))
                         {
                             built = false;
                         }
