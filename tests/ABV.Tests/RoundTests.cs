@@ -41,6 +41,20 @@ namespace garvoVo.Logic.ABV.Tests
         }
 
         [Fact]
+        public void The_player_places_the_newborn_animals_himself_when_two_kinds_are_left_one_free_field()
+        {
+            var table = new Table();
+            Player anna = table.Current;
+            table.GiveAnimals(anna, AnimalType.Sheep, 2);
+            table.GiveAnimals(anna, AnimalType.Cow, 2);
+
+            table.FinishWorkPhase();
+
+            Assert.Equal(new object[] { anna.Id, true }, table.Calls.Calls.Single(call => call.Name == "DisplayBreeding").Args.Skip(1));
+            Assert.Equal(1, PlayerController.GetUnplacedAnimals(anna).Values.Sum());
+        }
+
+        [Fact]
         public void With_Besamungsstation_a_single_animal_breeds()
         {
             var table = new Table("Besamungsstation");

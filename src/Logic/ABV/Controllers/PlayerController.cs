@@ -116,6 +116,7 @@ namespace garvoVo.Logic.ABV.Controllers
         public static Dictionary<AnimalType, int> GetPotentialUnplaced(Game game, Player player)
         {
             Dictionary<AnimalType, int> animalsToPlace = GetUnplacedAnimals(player);
+            Dictionary<int, AnimalType> claimedFields = new Dictionary<int, AnimalType>();
 
             List<AnimalType> animals = new List<AnimalType>(animalsToPlace.Keys);
             foreach (AnimalType type in animals)
@@ -124,11 +125,15 @@ namespace garvoVo.Logic.ABV.Controllers
                 {
                     int capacity = field.Value.UnusedFieldAnimalCapacity(type);
 
-                    if (capacity == 0)
+                    if (capacity == 0 && (!claimedFields.ContainsKey(field.Key) || claimedFields[field.Key] == type))
                         capacity = field.Value.UnusedFieldAnimalCapacity(AnimalType.Any);
 
                     if (capacity > 0)
                     {
+                        // a field, or all fields of its pasture, hold one animal type only
+                        foreach (int fieldid in field.Value.PastureId != -1 ? player.Farm.Pastures[field.Value.PastureId].FarmFields : new List<int> { field.Key })
+                            claimedFields[fieldid] = type;
+
                         if (animalsToPlace[type] < capacity)
                             capacity = animalsToPlace[type];
 
