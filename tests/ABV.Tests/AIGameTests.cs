@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using garvoVo.Logic.ABV.AI;
+using garvoVo.Logic.ABV.Controllers;
 using garvoVo.Logic.ABV.Examples;
 using garvoVo.Logic.ABV.Model;
 using Xunit;
@@ -24,6 +27,24 @@ namespace garvoVo.Logic.ABV.Tests
             Assert.Equal(1, game.MetaGameInfos.PlayerIdRankDictionary[winner.Id]);
             Assert.True(game.Players.Values.All(player => player.Score <= winner.Score));
             Assert.Equal("Winner: " + winner.Name, log.Last());
+        }
+
+        [Fact]
+        public void Hanno_asks_only_for_free_fields_and_for_offered_animals()
+        {
+            var table = new Table();
+            Player anna = table.Current, bert = table.Other;
+            var hanno = new ABVHannoAI();
+            FarmController.GetWohnhuetteFarmField(anna.Farm).TopNeighbour(anna.Farm).TopNeighbour(anna.Farm).Building = BuildingType.Stall;
+            table.Game.ActionFields[ActionFieldType.Erweitern].OccupiedBy = bert.Id;
+            table.Game.CurrentRound = 2;
+
+            hanno.DoPlaceWorker(table.Game, anna, table.Host);
+            Assert.Equal(Guid.Empty, table.Game.ActionFields[(ActionFieldType)table.Calls.Calls.Last(call => call.Name == "RequestPlaceWorker").Args[1]].OccupiedBy);
+
+            table.Game.CurrentRound = 0;
+            hanno.DoPlayerEarnChosenAnimal(table.Game, anna, new List<AnimalType> { AnimalType.Pig, AnimalType.Cow }, table.Host);
+            Assert.Equal(AnimalType.Pig, table.Calls.Calls.Last().Args[1]);
         }
     }
 }

@@ -288,7 +288,7 @@ namespace garvoVo.Logic.ABV.AI
                 }
                 else
                 {
-                    if(!erweiterungdone)
+                    if(!erweiterungdone && game.ActionFields[ActionFieldType.Erweitern].OccupiedBy == Guid.Empty)
                     {
                         messageManager.RequestPlaceWorker(player.Id, ActionFieldType.Erweitern);
                         return;
@@ -413,7 +413,7 @@ namespace garvoVo.Logic.ABV.AI
 
         public override void DoPlayerEarnChosenAnimal(Game game, Player player, List<AnimalType> animalTypes, IABVMessageManager messageManager)
         {
-            if(game.CurrentRound < 2)
+            if(game.CurrentRound < 2 && animalTypes.Contains(AnimalType.Horse) && animalTypes.Contains(AnimalType.Cow))
             {
                 if(game.ActionFields[ActionFieldType.PferdeundSchafzucht].OccupiedBy == Guid.Empty)
                 {
