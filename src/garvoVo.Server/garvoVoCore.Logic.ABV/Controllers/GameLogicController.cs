@@ -1164,8 +1164,8 @@ namespace garvoVo.Logic.ABV.Controllers
                 throw new Exception("Animaltype " + animalType + " is not present in the farmfield capacities");
             }
 
-            if ((field.CurrentAnimalsPresent.ContainsKey(animalType) && field.CurrentAnimalsPresent[animalType] + amount > field.AnimalCapacities[animalType])
-                || (field.CurrentAnimalsPresent.ContainsKey(AnimalType.Any) && field.CurrentAnimalsPresent[AnimalType.Any] < amount))
+            if ((field.AnimalCapacities.ContainsKey(animalType) && (field.CurrentAnimalsPresent.ContainsKey(animalType) ? field.CurrentAnimalsPresent[animalType] : 0) + amount > field.AnimalCapacities[animalType])
+                || (field.AnimalCapacities.ContainsKey(AnimalType.Any) && field.AnimalCapacities[AnimalType.Any] < amount))
             {
                 throw new Exception("No more place on this field to place " + amount + " animals");
             }

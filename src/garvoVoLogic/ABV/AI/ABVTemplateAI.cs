@@ -1245,10 +1245,10 @@ namespace garvoVo.Logic.ABV.AI
                             playerFarmCapacity[AnimalType.Any] <= 1)
                             continue;
 
-                        if (game.ActionFields[ActionFieldType.PferdeundSchafzucht].OccupiedBy == Guid.Empty &&
-                        game.ActionFields[ActionFieldType.PferdeundSchafzucht].RessourcePool.Animals[AnimalType.Pig] > game.ActionFields[ActionFieldType.SchweizeundSchafzucht].RessourcePool.Animals[AnimalType.Pig])
+                        if (game.ActionFields[ActionFieldType.RinderundSchweinezucht].OccupiedBy == Guid.Empty &&
+                        game.ActionFields[ActionFieldType.RinderundSchweinezucht].RessourcePool.Animals[AnimalType.Pig] > game.ActionFields[ActionFieldType.SchweizeundSchafzucht].RessourcePool.Animals[AnimalType.Pig])
                         {
-                            messageManager.RequestPlaceWorker(player.Id, ActionFieldType.PferdeundSchafzucht);
+                            messageManager.RequestPlaceWorker(player.Id, ActionFieldType.RinderundSchweinezucht);
                             return true;
                         }
 
