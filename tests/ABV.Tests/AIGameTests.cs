@@ -46,5 +46,21 @@ namespace garvoVo.Logic.ABV.Tests
             hanno.DoPlayerEarnChosenAnimal(table.Game, anna, new List<AnimalType> { AnimalType.Pig, AnimalType.Cow }, table.Host);
             Assert.Equal(AnimalType.Pig, table.Calls.Calls.Last().Args[1]);
         }
+
+        [Fact]
+        public void The_template_AI_without_a_fence_goal_declines_the_free_fence_of_Reiterhof()
+        {
+            var table = new Table("Reiterhof");
+            Player anna = table.Current;
+            table.Build(anna, BuildingType.Reiterhof);
+            table.GiveAnimals(anna, AnimalType.Horse, 2);
+            table.FinishWorkPhase();
+            Assert.Equal("Optional_Reiterhof", table.Calls.Calls.Last().Args[0]);
+
+            new ABVTemplateAI().DoOptional(table.Game, anna, table.Host);
+            Assert.Equal(new object[] { anna.Id, false }, table.Calls.Calls.Last().Args);
+            GameLogicController.CompleteActionOptional(table.Game, anna.Id, false, table.Host);
+            Assert.True(table.Calls.Saw("DisplayBreeding"));
+        }
     }
 }

@@ -163,7 +163,10 @@ namespace garvoVo.Logic.ABV.AI
 
         public void DoOptional(Game game, Player player, IABVMessageManager messageManager)
         {
-            messageManager.RequestCompleteActionOptional(player.Id, true);
+            List<IABVAIGoal> goals = player.Id == game.PlayerOneID ? game.Player1AIGoals : game.Player2AIGoals;
+            //einen freien zaun, der gesetzt werden muss, nehmen wir nur mit einem zaunziel
+            var border = game.PlayerRoundDescriptions[player.Id].ActionToComplete.FollowUpActions.FirstOrDefault() as PlaceBorderAction;
+            messageManager.RequestCompleteActionOptional(player.Id, border == null || border.Repeatable || (goals.Count > 0 && goals[0].GoalType == ABVAIGoalType.Borders));
         }
 
         public bool ReactToAnimalPlacement()
