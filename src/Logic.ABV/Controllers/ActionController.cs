@@ -799,6 +799,7 @@ namespace garvoVo.Logic.ABV.Controllers
         private static void ExecuteUpgradeStallAction(IAction action, Game game, Player activeplayer, IABVMessageManager messageManager)
         {
             UpgradeStallAction castAction = (UpgradeStallAction)action;
+            int woodwithdiscount = activeplayer.Farm.RessourcePool.Ressources[RessourceType.Wood] + (activeplayer.Discounts.ContainsKey(RessourceType.Wood) ? activeplayer.Discounts[RessourceType.Wood] : 0);
             
             int maxamount = 1;
 
@@ -811,7 +812,7 @@ namespace garvoVo.Logic.ABV.Controllers
                     {
                         int woodamount = 0;
                         int stoneamount = 0;
-                        if (activeplayer.Farm.RessourcePool.Ressources[RessourceType.Wood] + (activeplayer.Discounts.ContainsKey(RessourceType.Wood) ? activeplayer.Discounts[RessourceType.Wood] : 0) >= kvp.Value)
+                        if (woodwithdiscount >= kvp.Value)
                         {
                             int checkvalue = kvp.Value;
                             if(activeplayer.Discounts.ContainsKey(RessourceType.Wood))
@@ -867,7 +868,7 @@ namespace garvoVo.Logic.ABV.Controllers
             {
                 if(kvp.Key == RessourceType.WoodOrStone)
                 {
-                    if(activeplayer.Farm.RessourcePool.Ressources[RessourceType.Stone] < kvp.Value && activeplayer.Farm.RessourcePool.Ressources[RessourceType.Wood] + (activeplayer.Discounts.ContainsKey(RessourceType.Wood) ? activeplayer.Discounts[RessourceType.Wood] : 0) < kvp.Value)
+                    if(activeplayer.Farm.RessourcePool.Ressources[RessourceType.Stone] < kvp.Value && woodwithdiscount < kvp.Value)
                     {
                         DoFollowupAction(action, game, activeplayer, messageManager);
                         return;
