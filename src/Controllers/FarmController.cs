@@ -13,15 +13,15 @@ namespace garvoVo.Logic.ABV.Controllers
             farm.RessourcePool = new RessourcePool();
             AddFarmFieldRow(farm, BorderDirection.Right, game);
             AddFarmFieldRow(farm, BorderDirection.Right, game);
-            var farmField = farm.FarmFieldBorders[farm.LastTopLeftField().FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(farm.LastTopLeftField(), farm.FarmFields);
-            var farmField2 = farm.FarmFieldBorders[farmField.FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(farmField, farm.FarmFields);
-            farmField2.Building = BuildingType.Wohnhuette;
-            farmField2.AnimalCapacities[AnimalType.Any] = 1;
-            farm.FarmFieldBorders[farmField2.FarmFieldBorders[BorderDirection.Left]].Occupied = true;
-            farm.FarmFieldBorders[farmField2.FarmFieldBorders[BorderDirection.Right]].Occupied = true;
-            farm.FarmFieldBorders[farmField2.FarmFieldBorders[BorderDirection.Top]].Occupied = true;
-            farm.FarmFieldBorders[farmField2.FarmFieldBorders[BorderDirection.Bottom]].Occupied = true;
-            farm.Buildings.Add(BuildingType.Wohnhuette, farmField2.Id);
+            var middleField = farm.FarmFieldBorders[farm.LastTopLeftField().FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(farm.LastTopLeftField(), farm.FarmFields);
+            var wohnhuetteField = farm.FarmFieldBorders[middleField.FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(middleField, farm.FarmFields);
+            wohnhuetteField.Building = BuildingType.Wohnhuette;
+            wohnhuetteField.AnimalCapacities[AnimalType.Any] = 1;
+            farm.FarmFieldBorders[wohnhuetteField.FarmFieldBorders[BorderDirection.Left]].Occupied = true;
+            farm.FarmFieldBorders[wohnhuetteField.FarmFieldBorders[BorderDirection.Right]].Occupied = true;
+            farm.FarmFieldBorders[wohnhuetteField.FarmFieldBorders[BorderDirection.Top]].Occupied = true;
+            farm.FarmFieldBorders[wohnhuetteField.FarmFieldBorders[BorderDirection.Bottom]].Occupied = true;
+            farm.Buildings.Add(BuildingType.Wohnhuette, wohnhuetteField.Id);
             foreach (var keyValue in farm.FarmFields)
             {
                 keyValue.Value.StartField = true;
@@ -49,18 +49,18 @@ namespace garvoVo.Logic.ABV.Controllers
                 throw new Exception("Cant add field in row that is: " + direction);
             }
             var farmField = FarmFieldController.CreateFarmfield(game);
-            var farmFieldBorder = FarmFieldBorderController.CreateFarmFieldBorder(farmField, game.GetNextObjectIndex());
-            var farmFieldBorder2 = FarmFieldBorderController.CreateFarmFieldBorder(farmField, game.GetNextObjectIndex());
-            var farmFieldBorder3 = FarmFieldBorderController.CreateFarmFieldBorder(farmField, game.GetNextObjectIndex());
-            var farmFieldBorder4 = FarmFieldBorderController.CreateFarmFieldBorder(farmField, game.GetNextObjectIndex());
-            farmField.FarmFieldBorders[BorderDirection.Top] = farmFieldBorder.Id;
-            farmField.FarmFieldBorders[BorderDirection.Left] = farmFieldBorder2.Id;
-            farmField.FarmFieldBorders[BorderDirection.Right] = farmFieldBorder3.Id;
-            farmField.FarmFieldBorders[BorderDirection.Bottom] = farmFieldBorder4.Id;
-            farm.FarmFieldBorders.Add(farmField.FarmFieldBorders[BorderDirection.Top], farmFieldBorder);
-            farm.FarmFieldBorders.Add(farmField.FarmFieldBorders[BorderDirection.Left], farmFieldBorder2);
-            farm.FarmFieldBorders.Add(farmField.FarmFieldBorders[BorderDirection.Right], farmFieldBorder3);
-            farm.FarmFieldBorders.Add(farmField.FarmFieldBorders[BorderDirection.Bottom], farmFieldBorder4);
+            var topBorder = FarmFieldBorderController.CreateFarmFieldBorder(farmField, game.GetNextObjectIndex());
+            var leftBorder = FarmFieldBorderController.CreateFarmFieldBorder(farmField, game.GetNextObjectIndex());
+            var rightBorder = FarmFieldBorderController.CreateFarmFieldBorder(farmField, game.GetNextObjectIndex());
+            var bottomBorder = FarmFieldBorderController.CreateFarmFieldBorder(farmField, game.GetNextObjectIndex());
+            farmField.FarmFieldBorders[BorderDirection.Top] = topBorder.Id;
+            farmField.FarmFieldBorders[BorderDirection.Left] = leftBorder.Id;
+            farmField.FarmFieldBorders[BorderDirection.Right] = rightBorder.Id;
+            farmField.FarmFieldBorders[BorderDirection.Bottom] = bottomBorder.Id;
+            farm.FarmFieldBorders.Add(farmField.FarmFieldBorders[BorderDirection.Top], topBorder);
+            farm.FarmFieldBorders.Add(farmField.FarmFieldBorders[BorderDirection.Left], leftBorder);
+            farm.FarmFieldBorders.Add(farmField.FarmFieldBorders[BorderDirection.Right], rightBorder);
+            farm.FarmFieldBorders.Add(farmField.FarmFieldBorders[BorderDirection.Bottom], bottomBorder);
             if (farm.FarmFields.Count == 0)
             {
                 farmField.RowType = RowType.Top;
@@ -107,8 +107,8 @@ namespace garvoVo.Logic.ABV.Controllers
                     if (farm.FarmFields.Count > 3)
                     {
                         farm.FarmFieldBorders.Remove(farmField.FarmFieldBorders[BorderDirection.Left]);
-                        var otherFarmField = farm.FarmFieldBorders[farm.LastTopRightField().FarmFieldBorders[BorderDirection.Left]].GetOtherFarmField(farm.LastTopRightField(), farm.FarmFields);
-                        FarmFieldController.LinkFields(farm.FarmFieldBorders[otherFarmField.FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(otherFarmField, farm.FarmFields), farmField, BorderDirection.Right, farm);
+                        var previousTopField = farm.FarmFieldBorders[farm.LastTopRightField().FarmFieldBorders[BorderDirection.Left]].GetOtherFarmField(farm.LastTopRightField(), farm.FarmFields);
+                        FarmFieldController.LinkFields(farm.FarmFieldBorders[previousTopField.FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(previousTopField, farm.FarmFields), farmField, BorderDirection.Right, farm);
                     }
                 }
                 else
@@ -118,8 +118,8 @@ namespace garvoVo.Logic.ABV.Controllers
                     if (farm.FarmFields.Count > 3)
                     {
                         farm.FarmFieldBorders.Remove(farmField.FarmFieldBorders[BorderDirection.Right]);
-                        var otherFarmField2 = farm.FarmFieldBorders[farm.LastTopLeftField().FarmFieldBorders[BorderDirection.Right]].GetOtherFarmField(farm.LastTopLeftField(), farm.FarmFields);
-                        FarmFieldController.LinkFields(farm.FarmFieldBorders[otherFarmField2.FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(otherFarmField2, farm.FarmFields), farmField, BorderDirection.Left, farm);
+                        var previousTopField = farm.FarmFieldBorders[farm.LastTopLeftField().FarmFieldBorders[BorderDirection.Right]].GetOtherFarmField(farm.LastTopLeftField(), farm.FarmFields);
+                        FarmFieldController.LinkFields(farm.FarmFieldBorders[previousTopField.FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(previousTopField, farm.FarmFields), farmField, BorderDirection.Left, farm);
                     }
                 }
             }
@@ -134,25 +134,25 @@ namespace garvoVo.Logic.ABV.Controllers
                 if (direction == BorderDirection.Right)
                 {
                     farm.FarmFieldBorders.Remove(farmField.FarmFieldBorders[BorderDirection.Top]);
-                    var farmField2 = farm.FarmFieldBorders[farm.LastTopRightField().FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(farm.LastTopRightField(), farm.FarmFields);
-                    FarmFieldController.LinkFields(farmField2, farmField, BorderDirection.Bottom, farm);
+                    var middleField = farm.FarmFieldBorders[farm.LastTopRightField().FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(farm.LastTopRightField(), farm.FarmFields);
+                    FarmFieldController.LinkFields(middleField, farmField, BorderDirection.Bottom, farm);
                     if (farm.FarmFields.Count > 3)
                     {
                         farm.FarmFieldBorders.Remove(farmField.FarmFieldBorders[BorderDirection.Left]);
-                        var otherFarmField3 = farm.FarmFieldBorders[farmField2.FarmFieldBorders[BorderDirection.Left]].GetOtherFarmField(farmField2, farm.FarmFields);
-                        FarmFieldController.LinkFields(farm.FarmFieldBorders[otherFarmField3.FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(otherFarmField3, farm.FarmFields), farmField, BorderDirection.Right, farm);
+                        var previousMiddleField = farm.FarmFieldBorders[middleField.FarmFieldBorders[BorderDirection.Left]].GetOtherFarmField(middleField, farm.FarmFields);
+                        FarmFieldController.LinkFields(farm.FarmFieldBorders[previousMiddleField.FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(previousMiddleField, farm.FarmFields), farmField, BorderDirection.Right, farm);
                     }
                 }
                 else
                 {
                     farm.FarmFieldBorders.Remove(farmField.FarmFieldBorders[BorderDirection.Top]);
-                    var farmField3 = farm.FarmFieldBorders[farm.LastTopLeftField().FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(farm.LastTopLeftField(), farm.FarmFields);
-                    FarmFieldController.LinkFields(farmField3, farmField, BorderDirection.Bottom, farm);
+                    var middleField = farm.FarmFieldBorders[farm.LastTopLeftField().FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(farm.LastTopLeftField(), farm.FarmFields);
+                    FarmFieldController.LinkFields(middleField, farmField, BorderDirection.Bottom, farm);
                     if (farm.FarmFields.Count > 3)
                     {
                         farm.FarmFieldBorders.Remove(farmField.FarmFieldBorders[BorderDirection.Right]);
-                        var otherFarmField4 = farm.FarmFieldBorders[farmField3.FarmFieldBorders[BorderDirection.Right]].GetOtherFarmField(farmField3, farm.FarmFields);
-                        FarmFieldController.LinkFields(farm.FarmFieldBorders[otherFarmField4.FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(otherFarmField4, farm.FarmFields), farmField, BorderDirection.Left, farm);
+                        var previousMiddleField = farm.FarmFieldBorders[middleField.FarmFieldBorders[BorderDirection.Right]].GetOtherFarmField(middleField, farm.FarmFields);
+                        FarmFieldController.LinkFields(farm.FarmFieldBorders[previousMiddleField.FarmFieldBorders[BorderDirection.Bottom]].GetOtherFarmField(previousMiddleField, farm.FarmFields), farmField, BorderDirection.Left, farm);
                     }
                 }
             }
@@ -174,48 +174,43 @@ namespace garvoVo.Logic.ABV.Controllers
 
         public static void RecalculateAnimalCapacity(Farm farm, Game game, bool snapshot = false)
         {
-            var list = new List<int>();
-            var list2 = new List<int>();
-            var list3 = new List<int>(farm.FarmFields.Keys);
+            var openFieldIds = new List<int>();
+            var buildingFieldIds = new List<int>();
+            var fieldsToPass = new List<int>(farm.FarmFields.Keys);
             var queue = new Queue<FarmField>();
-            var list4 = new List<FarmField>();
-            var list5 = new List<Pasture>(farm.Pastures.Values);
-            using (var enumerator = list5.GetEnumerator())
+            var currentNewPasture = new List<FarmField>();
+            foreach (var pasture in new List<Pasture>(farm.Pastures.Values))
             {
-                while (enumerator.MoveNext())
-                {
-                    var pasture = enumerator.Current;
-                    farm.Pastures.Remove(pasture.Id);
-                }
+                farm.Pastures.Remove(pasture.Id);
             }
 
             var open = false;
-            var farmField = farm.FarmFields[list3.First()];
-            while (list3.Count > 0)
+            var farmField = farm.FarmFields[fieldsToPass.First()];
+            while (fieldsToPass.Count > 0)
             {
-                var num = 0;
-                list3.Remove(farmField.Id);
+                var closedborders = 0;
+                fieldsToPass.Remove(farmField.Id);
                 if (farmField.Building != BuildingType.None)
                 {
-                    list2.Add(farmField.Id);
-                    if (list3.Count > 0)
+                    buildingFieldIds.Add(farmField.Id);
+                    if (fieldsToPass.Count > 0)
                     {
-                        farmField = farm.FarmFields[list3.First()];
+                        farmField = farm.FarmFields[fieldsToPass.First()];
                     }
                 }
                 else
                 {
                     var farmFieldBorder = farm.FarmFieldBorders[farmField.FarmFieldBorders[BorderDirection.Top]];
-                    CheckNewPastureBorder(farm, farmFieldBorder, farmField, list4, list3, queue, ref open, ref num);
+                    CheckNewPastureBorder(farm, farmFieldBorder, farmField, currentNewPasture, fieldsToPass, queue, ref open, ref closedborders);
                     farmFieldBorder = farm.FarmFieldBorders[farmField.FarmFieldBorders[BorderDirection.Left]];
-                    CheckNewPastureBorder(farm, farmFieldBorder, farmField, list4, list3, queue, ref open, ref num);
+                    CheckNewPastureBorder(farm, farmFieldBorder, farmField, currentNewPasture, fieldsToPass, queue, ref open, ref closedborders);
                     farmFieldBorder = farm.FarmFieldBorders[farmField.FarmFieldBorders[BorderDirection.Bottom]];
-                    CheckNewPastureBorder(farm, farmFieldBorder, farmField, list4, list3, queue, ref open, ref num);
+                    CheckNewPastureBorder(farm, farmFieldBorder, farmField, currentNewPasture, fieldsToPass, queue, ref open, ref closedborders);
                     farmFieldBorder = farm.FarmFieldBorders[farmField.FarmFieldBorders[BorderDirection.Right]];
-                    CheckNewPastureBorder(farm, farmFieldBorder, farmField, list4, list3, queue, ref open, ref num);
-                    if (num == 4 && !list4.Contains(farmField))
+                    CheckNewPastureBorder(farm, farmFieldBorder, farmField, currentNewPasture, fieldsToPass, queue, ref open, ref closedborders);
+                    if (closedborders == 4 && !currentNewPasture.Contains(farmField))
                     {
-                        list4.Add(farmField);
+                        currentNewPasture.Add(farmField);
                     }
 
                     if (queue.Count != 0)
@@ -226,44 +221,44 @@ namespace garvoVo.Logic.ABV.Controllers
                     {
                         if (open)
                         {
-                            foreach (var farmField2 in list4)
+                            foreach (var pastureField in currentNewPasture)
                             {
-                                list.Add(farmField2.Id);
+                                openFieldIds.Add(pastureField.Id);
                             }
 
-                            list.Add(farmField.Id);
+                            openFieldIds.Add(farmField.Id);
                         }
                         else
                         {
-                            var pasture2 = new Pasture(game.GetNextPastureIndex());
-                            pasture2.FarmFields = list4.Select((FarmField field) => field.Id).ToList();
-                            CalculatePastureCapacity(farm, pasture2);
-                            farm.Pastures[pasture2.Id] = pasture2;
-                            foreach (var key in pasture2.FarmFields)
+                            var newPasture = new Pasture(game.GetNextPastureIndex());
+                            newPasture.FarmFields = currentNewPasture.Select(field => field.Id).ToList();
+                            CalculatePastureCapacity(farm, newPasture);
+                            farm.Pastures[newPasture.Id] = newPasture;
+                            foreach (var key in newPasture.FarmFields)
                             {
-                                var farmField3 = farm.FarmFields[key];
-                                farmField3.PastureId = pasture2.Id;
+                                var pastureField = farm.FarmFields[key];
+                                pastureField.PastureId = newPasture.Id;
                             }
                         }
 
-                        list4.Clear();
+                        currentNewPasture.Clear();
                         open = false;
-                        if (list3.Count > 0)
+                        if (fieldsToPass.Count > 0)
                         {
-                            farmField = farm.FarmFields[list3.First()];
+                            farmField = farm.FarmFields[fieldsToPass.First()];
                         }
                     }
                 }
             }
 
-            foreach (var num2 in list)
+            foreach (var fieldId in openFieldIds)
             {
-                CalculateOpenFieldCapacity(farm, num2);
+                CalculateOpenFieldCapacity(farm, fieldId);
             }
 
-            foreach (var num3 in list2)
+            foreach (var fieldId in buildingFieldIds)
             {
-                CalculateBuildingFieldCapacity(farm, game, num3);
+                CalculateBuildingFieldCapacity(farm, game, fieldId);
             }
 
             foreach (var keyValuePair in farm.Pastures)
@@ -278,45 +273,36 @@ namespace garvoVo.Logic.ABV.Controllers
             farmField.AnimalCapacities = new Dictionary<AnimalType, int>(game.AllBuildings[farmField.Building].AnimalCapacities);
             if (farmField.FutterTrog)
             {
-                var list = new List<AnimalType>(farmField.AnimalCapacities.Keys);
-                using (var enumerator = list.GetEnumerator())
+                foreach (var key in new List<AnimalType>(farmField.AnimalCapacities.Keys))
                 {
-                    while (enumerator.MoveNext())
-                    {
-                        var key = enumerator.Current;
-                        farmField.AnimalCapacities[key] *= 2;
-                    }
+                    farmField.AnimalCapacities[key] *= 2;
                 }
             }
 
-            using (var enumerator2 = farmField.CurrentAnimalsPresent.GetEnumerator())
+            foreach (var entry in farmField.CurrentAnimalsPresent)
             {
-                while (enumerator2.MoveNext())
+                if (farmField.AnimalCapacities.ContainsKey(AnimalType.Any))
                 {
-                    var entry = enumerator2.Current;
-                    if (farmField.AnimalCapacities.ContainsKey(AnimalType.Any))
-                    {
-                        farmField.AnimalCapacities[entry.Key] = farmField.AnimalCapacities[AnimalType.Any];
-                        farmField.AnimalCapacities.Remove(AnimalType.Any);
-                    }
+                    farmField.AnimalCapacities[entry.Key] = farmField.AnimalCapacities[AnimalType.Any];
+                    farmField.AnimalCapacities.Remove(AnimalType.Any);
+                }
 
-                    if (farmField.AnimalCapacities.ContainsKey(entry.Key))
+                if (farmField.AnimalCapacities.ContainsKey(entry.Key))
+                {
+                    if (farmField.AnimalCapacities[entry.Key] < entry.Value)
                     {
-                        if (farmField.AnimalCapacities[entry.Key] < entry.Value)
-                        {
-                            var num = entry.Value - farmField.AnimalCapacities[entry.Key];
-                            farmField.CurrentAnimalsPresent[entry.Key] = farmField.AnimalCapacities[entry.Key];
-                            farm.PlacedAnimals[entry.Key] -= num;
-                            break;
-                        }
-                    }
-                    else
-                    {
-                        var num2 = entry.Value;
-                        farmField.CurrentAnimalsPresent[entry.Key] = 0;
-                        farm.PlacedAnimals[entry.Key] -= num2;
+                        var lost = entry.Value - farmField.AnimalCapacities[entry.Key];
+                        farmField.CurrentAnimalsPresent[entry.Key] = farmField.AnimalCapacities[entry.Key];
+                        farm.PlacedAnimals[entry.Key] -= lost;
                         break;
                     }
+                }
+                else
+                {
+                    var lost = entry.Value;
+                    farmField.CurrentAnimalsPresent[entry.Key] = 0;
+                    farm.PlacedAnimals[entry.Key] -= lost;
+                    break;
                 }
             }
 
@@ -334,8 +320,8 @@ namespace garvoVo.Logic.ABV.Controllers
                 farmField.AnimalCapacities[AnimalType.Any] = 1;
             }
 
-            var list = new List<AnimalType>(farmField.CurrentAnimalsPresent.Keys);
-            foreach (var key in list)
+            var presentTypes = new List<AnimalType>(farmField.CurrentAnimalsPresent.Keys);
+            foreach (var key in presentTypes)
             {
                 if (farmField.CurrentAnimalsPresent[key] == 0)
                 {
@@ -353,18 +339,18 @@ namespace garvoVo.Logic.ABV.Controllers
                     {
                         if (farmField.AnimalCapacities[key] < farmField.CurrentAnimalsPresent[key])
                         {
-                            var num = farmField.CurrentAnimalsPresent[key] - farmField.AnimalCapacities[key];
+                            var lost = farmField.CurrentAnimalsPresent[key] - farmField.AnimalCapacities[key];
                             farmField.CurrentAnimalsPresent[key] = farmField.AnimalCapacities[key];
-                            farm.PlacedAnimals[key] -= num;
+                            farm.PlacedAnimals[key] -= lost;
                             break;
                         }
                     }
 
                     if (farmField.AnimalCapacities.Count == 0)
                     {
-                        var num2 = farmField.CurrentAnimalsPresent[key];
+                        var lost = farmField.CurrentAnimalsPresent[key];
                         farmField.CurrentAnimalsPresent.Remove(key);
-                        farm.PlacedAnimals[key] -= num2;
+                        farm.PlacedAnimals[key] -= lost;
                         break;
                     }
                 }
@@ -404,14 +390,14 @@ namespace garvoVo.Logic.ABV.Controllers
             }
 
             pasture.AnimalPerField = (int)Math.Pow(2.0, pasture.FutterTrogCount + 1);
-            foreach (var key2 in pasture.FarmFields)
+            foreach (var key in pasture.FarmFields)
             {
-                var farmField2 = farm.FarmFields[key2];
-                farmField2.AnimalCapacities.Clear();
-                farmField2.AnimalCapacities[pasture.Animal] = pasture.AnimalPerField;
-                foreach (var keyValuePair2 in farmField2.CurrentAnimalsPresent)
+                var farmField = farm.FarmFields[key];
+                farmField.AnimalCapacities.Clear();
+                farmField.AnimalCapacities[pasture.Animal] = pasture.AnimalPerField;
+                foreach (var keyValuePair in farmField.CurrentAnimalsPresent)
                 {
-                    if (keyValuePair2.Key != pasture.Animal || keyValuePair2.Value > pasture.AnimalPerField)
+                    if (keyValuePair.Key != pasture.Animal || keyValuePair.Value > pasture.AnimalPerField)
                     {
                         open = true;
                     }
@@ -424,15 +410,15 @@ namespace garvoVo.Logic.ABV.Controllers
             }
 
             pasture.Animal = AnimalType.Any;
-            foreach (var key3 in pasture.FarmFields)
+            foreach (var key in pasture.FarmFields)
             {
-                var farmField3 = farm.FarmFields[key3];
-                foreach (var keyValuePair3 in farmField3.CurrentAnimalsPresent)
+                var farmField = farm.FarmFields[key];
+                foreach (var keyValuePair in farmField.CurrentAnimalsPresent)
                 {
-                    farm.PlacedAnimals[keyValuePair3.Key] -= keyValuePair3.Value;
+                    farm.PlacedAnimals[keyValuePair.Key] -= keyValuePair.Value;
                 }
 
-                farmField3.CurrentAnimalsPresent.Clear();
+                farmField.CurrentAnimalsPresent.Clear();
             }
         }
 
@@ -533,13 +519,9 @@ namespace garvoVo.Logic.ABV.Controllers
             dictionary[AnimalType.Sheep] = 0;
             foreach (var farmField in farm.FarmFields.Values)
             {
-                using (var enumerator2 = farmField.AnimalCapacities.GetEnumerator())
+                foreach (var keyValuePair in farmField.AnimalCapacities)
                 {
-                    while (enumerator2.MoveNext())
-                    {
-                        var keyValuePair = enumerator2.Current;
-                        dictionary[keyValuePair.Key] += keyValuePair.Value;
-                    }
+                    dictionary[keyValuePair.Key] += keyValuePair.Value;
                 }
             }
 
