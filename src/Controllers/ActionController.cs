@@ -209,8 +209,6 @@ namespace garvoVo.Logic.ABV.Controllers
 
         private static void ExecuteMoveStallOrThrough(IAction action, Game game, Player activeplayer, IABVMessageManager messageManager)
         {
-            MoveStallOrThroughAction castAction = (MoveStallOrThroughAction)action;
-            
             game.PlayerRoundDescriptions[activeplayer.Id].ActionToComplete = action;
             game.PlayerRoundDescriptions[activeplayer.Id].ReplyType = ReplyType.FromToReply;
 
@@ -503,8 +501,6 @@ namespace garvoVo.Logic.ABV.Controllers
 
         private static void ExecuteUpgradeWohnhuetteAction(IAction action, Game game, Player activeplayer, IABVMessageManager messageManager)
         {
-            UpgradeWohnhuetteAction castAction = (UpgradeWohnhuetteAction)action;
-
             game.PlayerRoundDescriptions[activeplayer.Id].ActionToComplete = action;
             game.PlayerRoundDescriptions[activeplayer.Id].ReplyType = ReplyType.FieldReply;
             game.PlayerRoundDescriptions[activeplayer.Id].SelectedObjIDs.Add(FarmController.GetWohnhuetteFarmField(activeplayer.Farm).Id);
@@ -893,8 +889,6 @@ namespace garvoVo.Logic.ABV.Controllers
 
         private static void ExecuteChooseSpecialBuildingAction(IAction action, Game game, Player activeplayer, IABVMessageManager messageManager)
         {
-            ChooseSpecialBuildingAction castAction = (ChooseSpecialBuildingAction)action;
-
             game.PlayerRoundDescriptions[activeplayer.Id].ActionToComplete = action;
             game.PlayerRoundDescriptions[activeplayer.Id].ReplyType = ReplyType.BuildingTypeReply;
 

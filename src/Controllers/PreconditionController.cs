@@ -203,7 +203,7 @@ namespace garvoVo.Logic.ABV.Controllers
         {
             var unpextPrecondition = (UnusedFarmfieldAsNeighbourPrecondition)precondition;
 
-            var farmfieldIndex = (int)activePlayer.Farm.Buildings[unpextPrecondition.BuildingType];
+            var farmfieldIndex = activePlayer.Farm.Buildings[unpextPrecondition.BuildingType];
 
             var farmfield = activePlayer.Farm.FarmFields[farmfieldIndex];
 
@@ -235,7 +235,7 @@ namespace garvoVo.Logic.ABV.Controllers
             if (!(game.PlayerRoundDescriptions[activePlayer.Id].ActionToComplete is Model.Actions.PlaceBuildingAction))
                 return activePlayer.Farm.FarmFields[activePlayer.Farm.Buildings[baPrecondition.BuildingType]].HasUnusedNeighbour(activePlayer.Farm);
 
-            var farmfieldIndex = (int)game.PlayerRoundDescriptions[activePlayer.Id].SelectedObjIDs[0];
+            var farmfieldIndex = game.PlayerRoundDescriptions[activePlayer.Id].SelectedObjIDs[0];
 
             var farmfield = activePlayer.Farm.FarmFields[farmfieldIndex];
 
@@ -272,7 +272,7 @@ namespace garvoVo.Logic.ABV.Controllers
 
         private static bool EvaluateInRoadRowPrecondition(IPrecondition precondition, Game game, Model.Player activePlayer)
         {
-            var farmfieldIndex = (int)game.PlayerRoundDescriptions[activePlayer.Id].SelectedObjIDs[0];
+            var farmfieldIndex = game.PlayerRoundDescriptions[activePlayer.Id].SelectedObjIDs[0];
 
             var farmfield = activePlayer.Farm.FarmFields[farmfieldIndex];
 
@@ -323,8 +323,6 @@ namespace garvoVo.Logic.ABV.Controllers
         /// <returns></returns>
         private static bool EvaluateBuildableFarmfieldPrecondition(IPrecondition precondition, Game game, Model.Player activePlayer)
         {
-            var bfPrecondition = (BuildableFarmfieldPrecondition)precondition;
-            
             bool isBuildable = false;
             foreach( var farmfield in activePlayer.Farm.FarmFields.Values)
             {
@@ -365,8 +363,6 @@ namespace garvoVo.Logic.ABV.Controllers
 
         private static bool EvaluateBuiltWohnhuettePrecondition(IPrecondition precondition, Game game, Model.Player activePlayer)
         {
-            var bwPrecondition = (BuiltWohnhuettePrecondition)precondition;
-
             return activePlayer.Farm.Buildings.ContainsKey(BuildingType.Wohnhuette);
         }
 
@@ -465,8 +461,6 @@ namespace garvoVo.Logic.ABV.Controllers
         /// <returns></returns>
         private static bool EvaluateFreeFutterTrogPrecondition(IPrecondition precondition, Game game, Model.Player activePlayer)
         {
-            var futtertrogPrecondition = (FreeFutterTrogPrecondition)precondition;
-
             return game.FutterTrogLeft > 0;
         }
 
@@ -543,7 +537,6 @@ namespace garvoVo.Logic.ABV.Controllers
         /// <returns></returns>
         private static bool EvaluateBuiltStallPrecondition(IPrecondition precondition, Game game, Model.Player activePlayer)
         {
-            var bsPrecondition = (BuiltStallPrecondition)precondition;
             // was already built | or is being built right now
             return activePlayer.Farm.StallBuilt > 0 || activePlayer.Farm.Buildings.ContainsKey(BuildingType.Schweinestall) || activePlayer.Farm.Buildings.ContainsKey(BuildingType.Kuhstall);
 
@@ -551,8 +544,6 @@ namespace garvoVo.Logic.ABV.Controllers
 
         private static bool EvaluateCanAffordSpecialBuildingPrecondition(IPrecondition precondition, Game game, Model.Player activePlayer)
         {
-            var casbPrecondition = (CanAffordSpecialBuildingPrecondition)precondition;
-
             int amountOfAvaiblePrecondition = 0;
             foreach (var anSBuilding in game.AvailableBuildings)
             {
