@@ -194,9 +194,9 @@ namespace garvoVo.Logic.ABV.AI
             }
             else
             {
-                foreach (var bud in game.AvailableBuildings)
+                foreach (var buildingType in game.AvailableBuildings)
                 {
-                    var building = game.AllBuildings[bud];
+                    var building = game.AllBuildings[buildingType];
                     var allright = true;
                     foreach (var precondition in building.BuildAction.Preconditions)
                     {
@@ -432,9 +432,7 @@ namespace garvoVo.Logic.ABV.AI
             if (requiredRes > 0)
             {
                 //Aber wir bekommen bonus falls wir mehr ressourcen bekommen als wir brauchen
-                int value2 = amount;
-
-                value += value2 * missingRessourcesMultiplicatorValue;
+                value += amount * missingRessourcesMultiplicatorValue;
             }
             return value;
         }
@@ -2013,11 +2011,11 @@ namespace garvoVo.Logic.ABV.AI
                 }
                 //sonst irgendeins machen
                 //mindestens hofladen sollts rein gehen
-                foreach (var bud in game.AvailableBuildings)
+                foreach (var buildingType in game.AvailableBuildings)
                 {
-                    if (bud == BuildingType.Hofladen)
+                    if (buildingType == BuildingType.Hofladen)
                         continue;
-                    var building = game.AllBuildings[bud];
+                    var building = game.AllBuildings[buildingType];
                     var allright = true;
                     foreach (var precondition in building.BuildAction.Preconditions)
                     {
@@ -2030,7 +2028,7 @@ namespace garvoVo.Logic.ABV.AI
                         //lager ist das wichtigste unabhängg davom ob wir es in den goals haben
                         if (nextbuilding == BuildingType.Lagerstaette || (nextbuilding == BuildingType.Blockhuette && goal != null))
                             goals.Remove(goal);
-                        messageManager.RequestCompleteActionChooseBuilding(player.Id, bud);
+                        messageManager.RequestCompleteActionChooseBuilding(player.Id, buildingType);
                         break;
                     }
                 }

@@ -272,12 +272,12 @@ namespace garvoVo.Logic.ABV.Controllers
 
         public static List<string> GetExpansionsFromBuildingList(List<string> buildings)
         {
-            var b1 = false;
-            var b2 = false;
+            var inExpansion1 = false;
+            var inExpansion2 = false;
 
-            foreach (var b in buildings)
+            foreach (var building in buildings)
             {
-                switch (b)
+                switch (building)
                 {
                     case "Aufzuchtstation":
                     case "Bauschreinerei":
@@ -306,7 +306,7 @@ namespace garvoVo.Logic.ABV.Controllers
                     case "Wildschweingehege":
                     case "Zaunmeisterei":
                     case "Zuchtstation":
-                        b1 = true;
+                        inExpansion1 = true;
                         break;
                     case "Anlehnhaus":
                     case "Baubetrieb":
@@ -335,16 +335,16 @@ namespace garvoVo.Logic.ABV.Controllers
                     case "Viehmarkt":
                     case "Wohnstallhaus":
                     case "Werkstaette":
-                        b2 = true;
+                        inExpansion2 = true;
                         break;
                 }
             }
 
-            var list = new List<string>();
-            if (b1) list.Add("com.ixmetia.abv.expansion1");
-            if (b2) list.Add("com.ixmetia.abv.expansion2");
+            var expansions = new List<string>();
+            if (inExpansion1) expansions.Add("com.ixmetia.abv.expansion1");
+            if (inExpansion2) expansions.Add("com.ixmetia.abv.expansion2");
 
-            return list;
+            return expansions;
         }
 
         private static Building CreateRentamt()

@@ -1133,13 +1133,13 @@ namespace garvoVo.Logic.ABV.Controllers
            
             player.Value.Score = player.Value.ABVScoreDetail.BuildingScore + player.Value.ABVScoreDetail.FarmFieldsFullScore;
 
-            foreach (var KeyValuePair in player.Value.ABVScoreDetail.AnimalCountScores)
+            foreach (var keyValuePair in player.Value.ABVScoreDetail.AnimalCountScores)
             {
-                player.Value.Score += KeyValuePair.Value;
+                player.Value.Score += keyValuePair.Value;
             }
-            foreach (var KeyValuePair in player.Value.ABVScoreDetail.AnimalBonusScores)
+            foreach (var keyValuePair in player.Value.ABVScoreDetail.AnimalBonusScores)
             {
-                player.Value.Score += KeyValuePair.Value;
+                player.Value.Score += keyValuePair.Value;
             }
         }
 

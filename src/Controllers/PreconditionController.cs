@@ -220,12 +220,12 @@ namespace garvoVo.Logic.ABV.Controllers
         private static bool EvaluateMinRoundIndexPrecondition(IPrecondition precondition, Game game, Model.Player activePlayer)
         {
             var baPrecondition = (MinRoundIndexPrecondition)precondition;
-            var invasion = game.CurrentRound;
+            var round = game.CurrentRound;
 
             if (game.GamePhase == GamePhase.BeforeFill1 || game.GamePhase == GamePhase.BeforeFill2)
-                invasion++;
+                round++;
 
-            return invasion >= baPrecondition.Index;
+            return round >= baPrecondition.Index;
         }
 
         private static bool EvaluateNextToBuildingPrecondition(IPrecondition precondition, Game game, Model.Player activePlayer)
