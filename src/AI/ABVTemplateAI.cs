@@ -35,7 +35,7 @@ namespace garvoVo.Logic.ABV.AI
 
         protected float gettingStartplayerValue = 1;
         protected float ressourceGainMultiplicatorValue = 0;
-        protected float pointsGainedMuliplicatorValue = 1;
+        protected float pointsGainedMultiplicatorValue = 1;
         protected float missingRessourcesMultiplicatorValue = 0.5f;
         protected float fewAnimalSpacesGainedValue = 2;
         protected float animalSpotsGainedValue = 0.25f;
@@ -245,9 +245,9 @@ namespace garvoVo.Logic.ABV.AI
                 case ActionFieldType.Stallungen:
                     return CalculateStallungen(player, game);
                 case ActionFieldType.Sondergebaeude1:
-                    return CalculateSondergebauede(player, game, 1);
+                    return CalculateSondergebaeude(player, game, 1);
                 case ActionFieldType.Sondergebaeude2:
-                    return CalculateSondergebauede(player, game, 2);
+                    return CalculateSondergebaeude(player, game, 2);
                 case ActionFieldType.RinderundSchweinezucht:
                     return CalculateRinderundSchweinezucht(player, game);
                 case ActionFieldType.PferdeundSchafzucht:
@@ -307,7 +307,7 @@ namespace garvoVo.Logic.ABV.AI
 
         protected float CalculateStallBau(Player player, Game game)
         {
-            var value = game.AllBuildings[BuildingType.Stall].ScoreValue * pointsGainedMuliplicatorValue;
+            var value = game.AllBuildings[BuildingType.Stall].ScoreValue * pointsGainedMultiplicatorValue;
             //wenn schafe & kühe nicht ganz so viel platz bzw alle viel platz bzw schwäche nicht viel platz ist, bzw pferde alle viel platz
             if (freeAnySpace < 2 ||
                 (player.Farm.RessourcePool.Animals[AnimalType.Sheep] > 2 &&
@@ -358,7 +358,7 @@ namespace garvoVo.Logic.ABV.AI
         {
             if (requiredwood > 0 || requiredstone > 0)
                 return -1;
-            var value = 3 * pointsGainedMuliplicatorValue;
+            var value = 3 * pointsGainedMultiplicatorValue;
             //wenn schafe & kühe nicht ganz so viel platz bzw alle viel platz bzw schwäche nicht viel platz ist, bzw pferde alle viel platz
             if (freeAnySpace < 2 ||
                 (player.Farm.RessourcePool.Animals[AnimalType.Sheep] > 2 &&
@@ -379,7 +379,7 @@ namespace garvoVo.Logic.ABV.AI
             return value;
         }
 
-        protected float CalculateSondergebauede(Player player, Game game, int index)
+        protected float CalculateSondergebaeude(Player player, Game game, int index)
         {
             if (index == 2 && game.ActionFields[ActionFieldType.Sondergebaeude1].OccupiedBy == Guid.Empty)
                 return -1;
@@ -415,7 +415,7 @@ namespace garvoVo.Logic.ABV.AI
             value += amount * ressourceGainMultiplicatorValue;
             //wenn wir ein lagerstätte gebaut haben dann sind zusätzlicher rohstoffe auch bissl mehr wert
             if (player.Farm.Buildings.Keys.Contains(BuildingType.Lagerstaette))
-                value += amount * pointsGainedMuliplicatorValue / 2;
+                value += amount * pointsGainedMultiplicatorValue / 2;
             int requiredRes = 0;
             switch (ressourceType)
             {
@@ -447,19 +447,19 @@ namespace garvoVo.Logic.ABV.AI
             }
             if (amount > 0)
             {
-                value += amount * pointsGainedMuliplicatorValue;
+                value += amount * pointsGainedMultiplicatorValue;
                 var end = amount + player.Farm.RessourcePool.Animals[AnimalType.Sheep];
                 if (end > 7 && end < 11)
                 {
-                    value += pointsGainedMuliplicatorValue;
+                    value += pointsGainedMultiplicatorValue;
                 }
                 else if (end > 10 && end < 13)
                 {
-                    value += 2 * pointsGainedMuliplicatorValue;
+                    value += 2 * pointsGainedMultiplicatorValue;
                 }
                 else if (end > 12)
                 {
-                    value += (end - 10) * pointsGainedMuliplicatorValue;
+                    value += (end - 10) * pointsGainedMultiplicatorValue;
                 }
 
                 if (player.Farm.RessourcePool.Animals[AnimalType.Sheep] == 1 && amount > 0)
@@ -481,19 +481,19 @@ namespace garvoVo.Logic.ABV.AI
 
             if (amount > 0)
             {
-                value += amount * pointsGainedMuliplicatorValue;
+                value += amount * pointsGainedMultiplicatorValue;
                 var end = amount + player.Farm.RessourcePool.Animals[AnimalType.Pig];
                 if (end > 6 && end < 9)
                 {
-                    value += pointsGainedMuliplicatorValue;
+                    value += pointsGainedMultiplicatorValue;
                 }
                 else if (end > 8 && end < 11)
                 {
-                    value += 2 * pointsGainedMuliplicatorValue;
+                    value += 2 * pointsGainedMultiplicatorValue;
                 }
                 else if (end > 10)
                 {
-                    value += (end - 8) * pointsGainedMuliplicatorValue;
+                    value += (end - 8) * pointsGainedMultiplicatorValue;
                 }
 
                 if (player.Farm.RessourcePool.Animals[AnimalType.Pig] == 1 && amount > 0)
@@ -513,19 +513,19 @@ namespace garvoVo.Logic.ABV.AI
             }
             if (amount > 0)
             {
-                value += amount * pointsGainedMuliplicatorValue;
+                value += amount * pointsGainedMultiplicatorValue;
                 var end = amount + player.Farm.RessourcePool.Animals[AnimalType.Cow];
                 if (end > 5 && end < 8)
                 {
-                    value += pointsGainedMuliplicatorValue;
+                    value += pointsGainedMultiplicatorValue;
                 }
                 else if (end > 7 && end < 10)
                 {
-                    value += 2 * pointsGainedMuliplicatorValue;
+                    value += 2 * pointsGainedMultiplicatorValue;
                 }
                 else if (end > 9)
                 {
-                    value += (end - 7) * pointsGainedMuliplicatorValue;
+                    value += (end - 7) * pointsGainedMultiplicatorValue;
                 }
 
                 if (player.Farm.RessourcePool.Animals[AnimalType.Cow] == 1 && amount > 0)
@@ -545,19 +545,19 @@ namespace garvoVo.Logic.ABV.AI
             }
             if (amount > 0)
             {
-                value += amount * pointsGainedMuliplicatorValue;
+                value += amount * pointsGainedMultiplicatorValue;
                 var end = amount + player.Farm.RessourcePool.Animals[AnimalType.Horse];
                 if (end > 4 && end < 7)
                 {
-                    value += pointsGainedMuliplicatorValue;
+                    value += pointsGainedMultiplicatorValue;
                 }
                 else if (end > 6 && end < 9)
                 {
-                    value += 2 * pointsGainedMuliplicatorValue;
+                    value += 2 * pointsGainedMultiplicatorValue;
                 }
                 else if (end > 8)
                 {
-                    value += (end - 6) * pointsGainedMuliplicatorValue;
+                    value += (end - 6) * pointsGainedMultiplicatorValue;
                 }
                 if (player.Farm.RessourcePool.Animals[AnimalType.Horse] == 1 && amount > 0)
                     value += breedingAbilityBonus;
@@ -567,7 +567,7 @@ namespace garvoVo.Logic.ABV.AI
             return value;
         }
 
-        protected void CalcluateAnimalOpenSpaces(Player player)
+        protected void CalculateAnimalOpenSpaces(Player player)
         {
             maxSpaceWithoutTrog = freeSheepSpace = freePigSpace = freeHorseSpace = freeCowSpace = freeAnySpace = 0;
             bestFutterTrogId = -1;
@@ -839,7 +839,7 @@ namespace garvoVo.Logic.ABV.AI
             justremoved.Clear();
             optimizeloopfailsafe = false;
 
-            CalcluateAnimalOpenSpaces(player);
+            CalculateAnimalOpenSpaces(player);
             needcowplace = false;
             needhorseplace = false;
             needsheepplace = false;
@@ -1925,7 +1925,7 @@ namespace garvoVo.Logic.ABV.AI
                     return;
                 }
 
-                CalcluateAnimalOpenSpaces(player);
+                CalculateAnimalOpenSpaces(player);
                 if (bestFutterTrogId != -1)
                 {
                     messageManager.RequestCompleteActionPlaceObject(player.Id, new List<int> { bestFutterTrogId });

@@ -146,7 +146,7 @@ namespace garvoVo.Logic.ABV.Controllers
                     ExecuteUpgradeWohnhuetteAction(action, game, activeplayer, messageManager);
                     break;
                 case ActionType.SetMinAnimalToReproduce:
-                    ExecuteSetMinAnimalToRepcoduceAction(action, game, activeplayer, messageManager);
+                    ExecuteSetMinAnimalToReproduceAction(action, game, activeplayer, messageManager);
                     break;
                 case ActionType.AddAnimalCapacitiesToUnusedFields:
                     ExecuteAddAnimalCapacitiesToUnusedFieldsAction(action, game, activeplayer, messageManager);
@@ -489,7 +489,7 @@ namespace garvoVo.Logic.ABV.Controllers
             DoFollowupAction(action, game, activeplayer, messageManager);
         }
 
-        private static void ExecuteSetMinAnimalToRepcoduceAction(IAction action, Game game, Player activeplayer, IABVMessageManager messageManager)
+        private static void ExecuteSetMinAnimalToReproduceAction(IAction action, Game game, Player activeplayer, IABVMessageManager messageManager)
         {
             SetMinAnimalToReproduceAction castaction = (SetMinAnimalToReproduceAction)action;
 
