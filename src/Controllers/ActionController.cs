@@ -260,20 +260,20 @@ namespace garvoVo.Logic.ABV.Controllers
         private static void ExecuteSetAnimalCapacityAction(IAction action, Game game, Player activeplayer, IABVMessageManager messageManager)
         {
             SetAnimalCapacityAction castAction = (SetAnimalCapacityAction)action;
-            FarmField castfield = null;
+            FarmField buildingfield = null;
             Building building = game.AllBuildings[castAction.BuildingType];
             
             foreach (FarmField field in activeplayer.Farm.FarmFields.Values)
             {
                 if (field.Building == castAction.BuildingType)
                 {
-                    castfield = field;
+                    buildingfield = field;
                     break;
                 }
             }
 
             building.AnimalCapacities = new Dictionary<AnimalType, int>(castAction.AnimalCapacities);
-            castfield.AnimalCapacities = new Dictionary<AnimalType, int>(castAction.AnimalCapacities);
+            buildingfield.AnimalCapacities = new Dictionary<AnimalType, int>(castAction.AnimalCapacities);
 
             DoFollowupAction(action, game, activeplayer, messageManager);
         }
@@ -281,25 +281,25 @@ namespace garvoVo.Logic.ABV.Controllers
         private static void ExecuteEmptyAnimalsAction(IAction action, Game game, Player activeplayer, IABVMessageManager messageManager)
         {
             EmptyAnimalsAction castAction = (EmptyAnimalsAction)action;
-            FarmField castfield = null;
+            FarmField buildingfield = null;
             Building building = game.AllBuildings[castAction.BuildingType];
 
             foreach (FarmField field in activeplayer.Farm.FarmFields.Values)
             {
                 if (field.Building == castAction.BuildingType)
                 {
-                    castfield = field;
+                    buildingfield = field;
                     break;
                 }
             }
 
             building.AnimalCapacities = new Dictionary<AnimalType, int>();
-            castfield.AnimalCapacities = new Dictionary<AnimalType, int>();
+            buildingfield.AnimalCapacities = new Dictionary<AnimalType, int>();
 
-            List<AnimalType> animaltypes = new List<AnimalType>(castfield.CurrentAnimalsPresent.Keys);
+            List<AnimalType> animaltypes = new List<AnimalType>(buildingfield.CurrentAnimalsPresent.Keys);
             foreach (AnimalType animaltype in animaltypes)
             {
-                GameLogicController.RemoveAnimal(game, activeplayer.Id, animaltype, castfield.Id, castfield.CurrentAnimalsPresent[animaltype], messageManager);
+                GameLogicController.RemoveAnimal(game, activeplayer.Id, animaltype, buildingfield.Id, buildingfield.CurrentAnimalsPresent[animaltype], messageManager);
             }
 
             DoFollowupAction(action, game, activeplayer, messageManager);
@@ -1224,13 +1224,13 @@ namespace garvoVo.Logic.ABV.Controllers
             
             foreach (int fieldid in game.PlayerRoundDescriptions[activeplayer.Id].SelectedObjIDs)
             {
-                BuildingType buildingfield = activeplayer.Farm.FarmFields[fieldid].Building;
+                BuildingType oldbuilding = activeplayer.Farm.FarmFields[fieldid].Building;
                 activeplayer.Farm.FarmFields[fieldid].Building = castAction.BuildingType;
 
-                if (buildingfield != BuildingType.Stall)
+                if (oldbuilding != BuildingType.Stall)
                 {
-                    game.AvailableBuildings.Add(buildingfield);
-                    activeplayer.Farm.Buildings.Remove(buildingfield);
+                    game.AvailableBuildings.Add(oldbuilding);
+                    activeplayer.Farm.Buildings.Remove(oldbuilding);
                 }
                 else
                 {
@@ -1239,7 +1239,7 @@ namespace garvoVo.Logic.ABV.Controllers
 
                 if (castAction.BuildingType != BuildingType.Stallung)
                 {
-                    if(buildingfield == BuildingType.Stall)
+                    if(oldbuilding == BuildingType.Stall)
                     {
                         game.StallStallungLeft += 1;
                     }
